@@ -1,6 +1,5 @@
 using Assets.Kp.BaseMiniGame.Games.SlotMachineCommon;
 using UnityEngine;
-using Kp.Core.Assets;
 #pragma warning disable 108,114
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Assets.Kp.BaseMiniGame.Games.SlotMachineCommon;
-using Kp.Core.Assets;
 using UnityEngine;
 using ExitGames.Client.Photon;
-using Kp.Core.Extensions;
 
 #pragma warning disable 108,114
 

@@ -2,13 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DentedPixel;
-using Kino;
-using Kp.Core.Assets;
-using Kp.Core.Extensions;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.UI;
 #pragma warning disable 108,114
 
 /// <summary>

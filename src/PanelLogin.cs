@@ -160,7 +160,7 @@ public class PanelLogin : MonoBehaviour
 
     private void OnEnable()
     {
-        var serverAddresses = Enum.GetValues(typeof(SRVADD));
+        var serverAddresses = Enum.GetValues(typeof(NetworkManager.SERVER_ADDRESS));
         popup.Clear();
     }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using Photon.LoadBalancing.ObneLio.BaseMiniGame.Games;
+using Photon.LoadBalancing.KpServer.BaseMiniGame.Games;
 using UnityEngine;
 
 public class TaiXiuBoardController : MonoBehaviour, IGame

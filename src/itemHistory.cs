@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using Kp.Core.Assets;
 #pragma warning disable 108,114
 
 public class itemHistory : MonoBehaviour

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using DentedPixel;
-using Kp.Core;
-using TypeTween = DentedPixel.LeanTweenType;
 
 namespace Assets.Kp.BaseMiniGame.Games.SlotMachineCommon
 {
