@@ -1,0 +1,5 @@
+public enum BoardSettingCode
+{
+    BET = 1,
+    MAX_PLAYER = 2
+}

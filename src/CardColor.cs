@@ -1,0 +1,5 @@
+public enum CardColor
+{
+    BLACK,
+    RED
+}

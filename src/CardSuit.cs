@@ -1,0 +1,7 @@
+public enum CardSuit
+{
+    SPADE,
+    CLUB,
+    DIAMOND,
+    HEART
+}

@@ -1,0 +1,5 @@
+public enum TypePiece
+{
+    BISHOP,
+    CANON
+}
