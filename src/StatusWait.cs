@@ -1,0 +1,7 @@
+public enum StatusWait
+{
+	WaitToBet,
+	WaitToCanKeo,
+	WaitToOpen,
+	WaitToReturnResult
+}
