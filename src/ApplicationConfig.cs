@@ -1,0 +1,4 @@
+public class ApplicationConfig
+{
+	public const string CP_ID = "1";
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CAvatar : MonoBehaviour
+{
+	public UISprite sprAvatar;
+}

@@ -1,0 +1,7 @@
+public class Config
+{
+	public static string GetText(string key)
+	{
+		return Localization.Get(key);
+	}
+}

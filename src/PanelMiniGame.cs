@@ -1,0 +1,32 @@
+using Photon.LoadBalancing.KpServer.BaseMiniGame.Games;
+using UnityEngine;
+
+/// <summary>
+/// Holds the mini-game boards. The mark tells which mini game is open.
+/// </summary>
+public class PanelMiniGame : MonoBehaviour
+{
+	public static PanelMiniGame Instance;
+
+	public GameObject Mark;
+
+	public UILabel lblMark;
+
+	private void Awake()
+	{
+		Instance = this;
+	}
+
+	public void showBoard(GameCode game_id)
+	{
+		gameObject.SetActive(true);
+		IGame game;
+		lblMark.text = MiniGameManager.Instance.Games.TryGetValue((int)game_id, out game) ? game.Name : string.Empty;
+		Mark.SetActive(true);
+	}
+
+	public void hideMark()
+	{
+		Mark.SetActive(false);
+	}
+}
