@@ -41,8 +41,8 @@ namespace GameServer
 
 	public partial class Server
 	{
-		// SlotMachine.Code is set by no file, so the slot machine's code on the wire is 0.
-		const int SlotCode = 0;
+		// SlotMachine.Code on the wire: MiniGameManager registers it as GameCode.SLOT_MACHINE.
+		const int SlotCode = 12;
 		const int SlotZen = 1, SlotGold = 2;
 		const int SymJackpot = 0, SymScatter = 5, SymBonus = 6;
 		// Pay of a line in bets per line for 3, 4 and 5 in a row, by symbol; five jackpots also win the pool.
