@@ -16,7 +16,7 @@ namespace valdero
 
 		public void onTabZenClick()
 		{
-			GameController.onLoading();
+			GameController.onLoading(true);
 			Dictionary<byte, object> parameters = new Dictionary<byte, object>();
 			parameters[102] = TccConst.GAME_CODE;
 			parameters[103] = SubCode;
