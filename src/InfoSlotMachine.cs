@@ -48,7 +48,7 @@ public class InfoSlotMachine : MonoBehaviour
 		// exactly 4 pages.
 		curentIndex = (curentIndex + 3)%4;
 		// The old page slides out to x 1250 while the new one slides in from -1250.
-		moveObj(lastIndex, new Vector3(0,listPage[curentIndex].transform.localPosition.y,0),new Vector3(1250,listPage[lastIndex].transform.localPosition.y,0),0.5f);
+		moveObj(lastIndex, new Vector3(0,listPage[lastIndex].transform.localPosition.y,0),new Vector3(1250,listPage[lastIndex].transform.localPosition.y,0),0.5f);
 		moveObj(curentIndex, new Vector3(-1250,listPage[curentIndex].transform.localPosition.y,0),new Vector3(0,listPage[curentIndex].transform.localPosition.y,0),0.5f);
 	}
 
