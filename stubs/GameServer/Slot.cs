@@ -10,6 +10,8 @@ namespace GameServer
 	{
 		// What each currency's jackpot pool starts from, and falls back to after a hit.
 		public long SlotJackpotSeed = 1000000;
+		// Seed of the symbols and chests; none draws a new one.
+		public int? SlotSeed;
 	}
 
 	public partial class Account
@@ -50,8 +52,10 @@ namespace GameServer
 		// Chest codes 0-15 add this many bets per line, 16-19 raise the multiplier, 20-23 give 3 more opens.
 		static readonly int[] chestValues = { 25, 25, 35, 35, 50, 50, 60, 60, 75, 75, 100, 125, 150, 175, 200, 400 };
 		const int ChestCount = 24;
+		// How often each symbol comes up on a cell left to chance.
+		static readonly int[] slotWeights = { 2, 5, 8, 11, 14, 1, 1 };
 
-		readonly Random slotRandom = new Random();
+		Random slotRandom;
 		readonly HashSet<Session> slotPlayers = new HashSet<Session>();
 		readonly List<SlotRecord> slotRecords = new List<SlotRecord>();
 		readonly List<SlotRecord> slotJackpots = new List<SlotRecord>();
@@ -60,6 +64,7 @@ namespace GameServer
 
 		partial void RegisterSlot()
 		{
+			slotRandom = Options.SlotSeed.HasValue ? new Random(Options.SlotSeed.Value) : new Random();
 			slotPool = new long[] { 0, Options.SlotJackpotSeed, Options.SlotJackpotSeed };
 			OnMini(SlotCode, 301, slotJoin);
 			OnMini(SlotCode, 1, slotSpin);
@@ -141,7 +146,7 @@ namespace GameServer
 			for (int r = 0; r < 5; r++) {
 				reels[r] = new int[3];
 				for (int row = 0; row < 3; row++)
-					reels[r][row] = slotRandom.Next(scatters + bonuses > 0 ? SymScatter : PayData.totalSymbols);
+					reels[r][row] = slotSymbol(scatters + bonuses > 0 ? SymScatter : PayData.totalSymbols);
 			}
 			slotPlace(reels, SymScatter, scatters);
 			slotPlace(reels, SymBonus, bonuses);
@@ -195,6 +200,14 @@ namespace GameServer
 			SendMini(s, SlotCode, 1, reply);
 			foreach (Session other in slotPlayers)
 				if (other != s) SendMini(other, SlotCode, 502, new Dictionary<byte, object> { { 1, slotPool[SlotGold] }, { 2, slotPool[SlotZen] }, { 3, type } });
+		}
+
+		// A symbol below count, drawn by its weight.
+		int slotSymbol(int count)
+		{
+			int r = slotRandom.Next(slotWeights.Take(count).Sum()), i = 0;
+			while (r >= slotWeights[i]) r -= slotWeights[i++];
+			return i;
 		}
 
 		// Puts count of symbol on as many different reels, each on a row not yet holding a scatter or bonus.
