@@ -37,6 +37,8 @@ namespace UnityEngine
 			get { return activeSelfFlag && !dying && !isAsset && !destroyed && (tr.parentT == null || tr.parentT.go.activeInHierarchy); }
 		}
 
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;

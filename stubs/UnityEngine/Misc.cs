@@ -92,23 +92,18 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
-		public bool mute, loop;
-		bool playing;
-		float startTime;
+		public float pitch = 1f;
+		float playingUntil = -1f;
 
-		public bool isPlaying
+		// True while a clip started by Play or PlayOneShot is still sounding.
+		public bool isPlaying { get { return isActiveAndEnabled && Time.time < playingUntil; } }
+
+		public void Play() { PlayOneShot(clip); }
+
+		public void PlayOneShot(AudioClip shot, float volumeScale = 1f)
 		{
-			get { return playing && isActiveAndEnabled && (loop || Time.time < startTime + clip.length); }
+			if (shot != null && isActiveAndEnabled) playingUntil = Math.Max(playingUntil, Time.time + shot.length / Math.Abs(pitch));
 		}
-
-		public void Play()
-		{
-			playing = clip != null && isActiveAndEnabled;
-			startTime = Time.time;
-		}
-
-		public void Stop() { playing = false; }
 	}
 
 	public class Collider : Component
@@ -157,10 +152,8 @@ namespace UnityEngine
 		}
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
