@@ -99,6 +99,9 @@ public class MessageParser
 		case MessageTag.S_CHAT:
 			board.onPlayerChat(response);
 			break;
+		case MessageTag.S_MOVE:
+			((CotuongBoardController)board).onMove(response);
+			break;
 		}
 	}
 

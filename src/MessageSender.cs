@@ -80,6 +80,17 @@ public class MessageSender
 		NetworkController.sendMessage(MessageTag.M_READY, data);
 	}
 
+	/// <summary>
+	/// A Cờ tướng move, squares as the server sees the board.
+	/// </summary>
+	public static void MCotuongMove(int from, int to)
+	{
+		Dictionary<byte, object> data = new Dictionary<byte, object>();
+		data[1] = from;
+		data[2] = to;
+		NetworkController.sendMessage(MessageTag.M_MOVE, data);
+	}
+
 	public static void MChat(string message)
 	{
 		Dictionary<byte, object> data = new Dictionary<byte, object>();

@@ -17,6 +17,14 @@ public class Utils
 		return go;
 	}
 
+	/// <summary>
+	/// A world point in go's local space.
+	/// </summary>
+	public static Vector3 convert2Local(GameObject go, Vector3 world_position)
+	{
+		return go.transform.InverseTransformPoint(world_position);
+	}
+
 	public static void cleanAllChilds(GameObject parent)
 	{
 		for (int i = parent.transform.childCount - 1; i >= 0; i--)
