@@ -66,6 +66,28 @@ public static partial class Scene
 	}
 
 	/// <summary>
+	/// The texts of the active labels (toasts and popups included), one per line.
+	/// </summary>
+	public static string Screen()
+	{
+		List<string> texts = new List<string>();
+		foreach (GameObject go in EngineHost.AllObjects)
+		{
+			if (go.activeInHierarchy)
+			{
+				foreach (UILabel label in go.GetComponents<UILabel>())
+				{
+					if (!string.IsNullOrEmpty(label.text))
+					{
+						texts.Add(label.text);
+					}
+				}
+			}
+		}
+		return string.Join("\n", texts);
+	}
+
+	/// <summary>
 	/// A prefab of T registered as resource path.
 	/// </summary>
 	public static GameObject Prefab<T>(string path) where T : Component

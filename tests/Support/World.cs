@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using GameServer;
@@ -61,27 +60,9 @@ public static class World
 		}
 	}
 
-	/// <summary>
-	/// The texts of the active labels, toasts and popups included, one per line.
-	/// </summary>
 	public static string Screen()
 	{
-		List<string> texts = new List<string>();
-		foreach (GameObject go in EngineHost.AllObjects)
-		{
-			if (!go.activeInHierarchy)
-			{
-				continue;
-			}
-			foreach (UILabel label in go.GetComponents<UILabel>())
-			{
-				if (!string.IsNullOrEmpty(label.text))
-				{
-					texts.Add(label.text);
-				}
-			}
-		}
-		return string.Join("\n", texts);
+		return Scene.Screen();
 	}
 
 	// Static fields back to their initial values, as in a new process.
