@@ -37,6 +37,8 @@ namespace UnityEngine
 			get { return activeSelfFlag && !dying && !isAsset && !destroyed && (tr.parentT == null || tr.parentT.go.activeInHierarchy); }
 		}
 
+		internal bool inAsset { get { return tr.root.go.isAsset; } }
+
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)

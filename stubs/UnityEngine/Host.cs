@@ -37,7 +37,7 @@ namespace UnityEngine
 
 		public static List<GameObject> AllObjects
 		{
-			get { return objects.FindAll(o => !o.destroyed && !o.isAsset); }
+			get { return objects.FindAll(o => !o.destroyed && !o.inAsset); }
 		}
 
 		public static void Reset()
@@ -136,6 +136,13 @@ namespace UnityEngine
 					if (b.onEnabled && b.started && !b.destroyed) Call(b, "Update");
 				foreach (Coroutine c in coroutines.ToArray())
 					if (!c.done && c.Ready()) c.Step();
+				var resumed = new HashSet<Coroutine>();
+				for (bool again = true; again; )
+				{
+					again = false;
+					foreach (Coroutine c in coroutines.ToArray())
+						if (!c.done && c.wait is Coroutine inner && inner.done && resumed.Add(c)) { c.Step(); again = true; }
+				}
 				coroutines.RemoveAll(c => c.done);
 				foreach (Behaviour b in all)
 					if (b.onEnabled && b.started && !b.destroyed) Call(b, "LateUpdate");
@@ -311,7 +318,7 @@ namespace UnityEngine
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			var c = new Coroutine(owner, routine, methodName);
@@ -338,7 +345,7 @@ namespace UnityEngine
 		internal readonly IEnumerator root;
 		internal readonly string methodName;
 		internal bool done;
-		object wait;
+		internal object wait;
 		int waitFrame;
 		float until;
 

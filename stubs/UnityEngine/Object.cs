@@ -82,13 +82,14 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
 		{
+			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null)
 			{
 				Object copy = (Object)original.MemberwiseClone();
 				return copy;
 			}
-			var map = new Dictionary<Object, Object>();
+			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root;
 			EngineHost.deferDepth++;
