@@ -90,8 +90,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds, float dt = 0.02f)
 		{
-			float end = Time.time + seconds;
-			while (Time.time < end) Tick(dt);
+			for (int n = (int)Math.Ceiling(seconds / dt - 1e-3); n > 0; n--) Tick(dt);
 		}
 
 		public static bool RunUntil(Func<bool> cond, float maxSeconds = 10f, float dt = 0.02f)
@@ -220,7 +219,10 @@ namespace UnityEngine
 		{
 			if (go.destroyed) return;
 			MarkDying(go);
-			Refresh(go);
+			int defer = deferDepth;
+			deferDepth = 0;
+			try { Refresh(go); }
+			finally { deferDepth = defer; }
 			CallDestroy(go);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			MarkDestroyed(go);
