@@ -10,6 +10,7 @@ namespace GameServer
 		public double TccBetSeconds = 25;
 		public double TccLockSeconds = 5;
 		public double TccRevealSeconds = 8;
+		public double TccLuckyChance = 2.0 / 3;
 	}
 
 	public partial class Server
@@ -146,10 +147,10 @@ namespace GameServer
 			}
 		}
 
-		// Betting closed; the lucky cell (none in a third of the rounds) pays its level + 1 times.
+		// Betting closed; the lucky cell (in TccLuckyChance of the rounds) pays its level + 1 times.
 		void TccClose()
 		{
-			tccLucky = tccRandom.Next(3) == 0 ? new[] { -1, 0 } : new[] { tccRandom.Next(6), 1 + tccRandom.Next(3) };
+			tccLucky = tccRandom.NextDouble() < Options.TccLuckyChance ? new[] { tccRandom.Next(6), 1 + tccRandom.Next(3) } : new[] { -1, 0 };
 			TccPhase(5, Options.TccLockSeconds, TccReveal);
 			foreach (KeyValuePair<Session, TccViewer> e in tccViewers) {
 				SendMini(e.Key, TccCode, 5, new Dictionary<byte, object> {
