@@ -140,7 +140,7 @@ namespace GameServer
 				if (b.Side == winner) {
 					b.Win = b.Amount * 2;
 					if (b.Money == GOLD) { b.Account.Gold += b.Win; b.Account.TaiXiuWonGold += b.Amount; } else { b.Account.Zen += b.Win; b.Account.TaiXiuWonZen += b.Amount; }
-				} else if (b.Money == GOLD) b.Account.TaiXiuWonGold -= b.Amount; else b.Account.TaiXiuWonZen -= b.Amount;
+				}
 				foreach (Session s in Sessions.Where(x => x.Account == b.Account)) {
 					told.Add(s);
 					if (b.Win > 0) SendMini(s, TX, 452, new Dictionary<byte, object> { { 1, b.Amount }, { 2, b.Money } });
