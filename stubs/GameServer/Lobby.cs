@@ -68,6 +68,13 @@ namespace GameServer
 				{ 4, Advertisements.Select(a => a.Link).ToArray() },
 				{ 5, Advertisements.Select(a => a.Image).ToArray() },
 			}));
+			OnMain(MessageTag.M_BOARD_LIST, BoardList);
+			OnMain(MessageTag.M_JOIN_BOARD, (s, p) => {
+				if (!RefuseGuest(s, MessageTag.S_BOARD_INFO)) JoinBoard(s, 0, Convert.ToInt64(p[1]), 0);
+			});
+			OnMain(MessageTag.M_PLAY, (s, p) => {
+				if (!RefuseGuest(s, MessageTag.S_BOARD_INFO)) JoinBoard(s, Convert.ToInt32(p[1]), 0, Convert.ToInt32(p[2]));
+			});
 			Schedule(0, StartHttp);
 		}
 
@@ -104,6 +111,23 @@ namespace GameServer
 				{ 7, Games.Select(g => g.Sort).ToArray() },
 				{ 8, Games.Select(g => g.Active).ToArray() },
 				{ 9, Games.Select(g => g.MaxPlayer).ToArray() },
+			});
+		}
+
+		void BoardList(Session s, Dictionary<byte, object> p)
+		{
+			if (RefuseGuest(s, MessageTag.S_BOARD_LIST)) return;
+			int game = Convert.ToInt32(p[1]);
+			int typeMoney = Convert.ToInt32(p[3]);
+			List<Board> boards = BoardsOf(game, typeMoney);
+			SendMain(s, MessageTag.S_BOARD_LIST, new Dictionary<byte, object> {
+				{ 1, game },
+				{ 2, boards.Select(b => b.Id).ToArray() },
+				{ 3, boards.Select(b => "Bàn " + b.Id).ToArray() },
+				{ 4, boards.Select(b => b.Bet).ToArray() },
+				{ 5, boards.Select(b => b.MaxPlayer).ToArray() },
+				{ 6, boards.Select(b => b.Seated.Count()).ToArray() },
+				{ 7, typeMoney },
 			});
 		}
 

@@ -20,6 +20,7 @@ public static class World
 		EngineHost.Reset();
 		EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "unity-stand-in", "test-" + Guid.NewGuid().ToString("N") + ".json");
 		ResetStatics();
+		WelsaLinSdk.Instance = new WelsaLinSdk();
 		if (withServer)
 		{
 			Server = new Server(options ?? new ServerOptions());
