@@ -47,6 +47,8 @@ public class NetworkingPeer
 	{
 		Hook();
 		if (link != null && !link.Closed) return false;
+		KeyValuePair<Link, Action> stale;
+		while (incoming.TryDequeue(out stale)) { }
 		Link l = link = new Link();
 		MasterServerAddress = host + ":" + port;
 		new Thread(delegate () { Run(l, host, port); }) { IsBackground = true, Name = "Photon reader" }.Start();
@@ -119,7 +121,7 @@ public class NetworkingPeer
 		if (!EngineHost.FrameHooks.Contains(dispatch)) EngineHost.FrameHooks.Add(dispatch);
 	}
 
-	// Runs in a frame: what a connection no longer current queued is dropped.
+	// Runs in a frame: what a connection no longer current queued is dropped (a new connect drops all that is pending).
 	void Dispatch()
 	{
 		KeyValuePair<Link, Action> item;
@@ -164,7 +166,7 @@ public class NetworkingPeer
 	static List<T> Behaviours<T>()
 	{
 		List<T> found = new List<T>();
-		foreach (GameObject go in new List<GameObject>(EngineHost.AllObjects)) {
+		foreach (GameObject go in EngineHost.AllObjects) {
 			if (go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
 		}
 		return found;
