@@ -43,19 +43,19 @@ public class CotuongBoardController : BaseBoardController
         Turn = CtConst.COLOR_RED;
         clearPieces();
         int other = 1 - MyColor;
-        addPiece(new Bishop(this, PieceArea, MyColor, TypePiece.BISHOP, Position.toSquare(3, 9)));
-        addPiece(new Bishop(this, PieceArea, MyColor, TypePiece.BISHOP, Position.toSquare(5, 9)));
-        addPiece(new Canon(this, PieceArea, MyColor, TypePiece.CANON, Position.toSquare(1, 7)));
-        addPiece(new Canon(this, PieceArea, MyColor, TypePiece.CANON, Position.toSquare(7, 7)));
-        addPiece(new Bishop(this, PieceArea, other, TypePiece.BISHOP, Position.toSquare(3, 0)));
-        addPiece(new Bishop(this, PieceArea, other, TypePiece.BISHOP, Position.toSquare(5, 0)));
-        addPiece(new Canon(this, PieceArea, other, TypePiece.CANON, Position.toSquare(1, 2)));
-        addPiece(new Canon(this, PieceArea, other, TypePiece.CANON, Position.toSquare(7, 2)));
+        new Bishop(this, PieceArea, MyColor, TypePiece.BISHOP, Position.toSquare(3, 9));
+        new Bishop(this, PieceArea, MyColor, TypePiece.BISHOP, Position.toSquare(5, 9));
+        new Canon(this, PieceArea, MyColor, TypePiece.CANON, Position.toSquare(1, 7));
+        new Canon(this, PieceArea, MyColor, TypePiece.CANON, Position.toSquare(7, 7));
+        new Bishop(this, PieceArea, other, TypePiece.BISHOP, Position.toSquare(3, 0));
+        new Bishop(this, PieceArea, other, TypePiece.BISHOP, Position.toSquare(5, 0));
+        new Canon(this, PieceArea, other, TypePiece.CANON, Position.toSquare(1, 2));
+        new Canon(this, PieceArea, other, TypePiece.CANON, Position.toSquare(7, 2));
     }
 
-    private void addPiece(Piece piece)
+    public void setPieceAt(int sq, Piece piece)
     {
-        pieces[piece.mSquarePos] = piece;
+        pieces[sq] = piece;
     }
 
     private void clearPieces()

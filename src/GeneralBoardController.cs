@@ -49,11 +49,22 @@ public class GeneralBoardController : MonoBehaviour
 		lblViewing.SetActive(false);
 	}
 
-	public void setBoardInfos(CGame game, int room_id, long board_id, long bet)
+	/// <summary>
+	/// The board parts leave with the board.
+	/// </summary>
+	private void Update()
+	{
+		if (GameController.Instance.CurrentBoard == null)
+		{
+			base.gameObject.SetActive(false);
+		}
+	}
+
+	public void setBoardInfos(CGame game, RoomType room_id, long board_id, long bet)
 	{
 		lblGameName.text = game.Name;
-		lblBoardInfo.text = Localization.Get("room") + " " + room_id + " - " + Localization.Get("board") + " " + board_id;
-		lblBet.text = AppUtils.FormatMoney(bet, true, string.Empty, string.Empty);
+		lblBoardInfo.text = "Phòng " + (int)room_id + " - Bàn " + board_id;
+		lblBet.text = "Cược " + AppUtils.FormatMoney(bet, true, string.Empty, string.Empty);
 		// Cờ tướng has no jackpot.
 		Jackpot.SetActive(game.Id != GameCode.CO_TUONG);
 	}

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A Cờ tướng piece: its square (16-wide index), its side of the board and a sprite under the
-/// board's piece area, placed on the same grid that BoardCollider reads clicks from.
+/// board's piece area, placed on the same grid that BoardCollider reads clicks from. A new piece
+/// takes its square on the board.
 /// </summary>
 public abstract class Piece
 {
@@ -32,6 +33,7 @@ public abstract class Piece
         mObject.transform.parent = parent.transform;
         mSprite = mObject.AddComponent<UISprite>();
         setSquare(index);
+        board.setPieceAt(index, this);
     }
 
     public static Vector3 squareToLocal(int sq)
