@@ -1,0 +1,67 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CotuongTests
+{
+	// A board seen by red (own side at the bottom), no server.
+	static CotuongBoardController Board()
+	{
+		EngineHost.Reset();
+		return new GameObject("Cotuong").AddComponent<CotuongBoardController>();
+	}
+
+	static int Sq(int x, int y) { return Position.toSquare(x, y); }
+
+	static Piece Put(CotuongBoardController board, int color, bool canon, int x, int y)
+	{
+		return canon ? new Canon(board, board.gameObject, color, TypePiece.CANON, Sq(x, y)) : new Bishop(board, board.gameObject, color, TypePiece.BISHOP, Sq(x, y));
+	}
+
+	static int[] Moves(CotuongBoardController board, Piece p)
+	{
+		return p.getAvailableMove(board).Where(sq => sq != -1).OrderBy(sq => sq).ToArray();
+	}
+
+	[Fact]
+	public void X2_BishopStepsDiagonallyInItsPalaceAndCanonSlidesOnEmptyLines()
+	{
+		CotuongBoardController board = Board();
+		Piece centre = Put(board, CtConst.COLOR_RED, false, 4, 8);
+		Assert.Equal(new[] { Sq(3, 7), Sq(5, 7), Sq(3, 9), Sq(5, 9) }, Moves(board, centre));
+		Piece corner = Put(board, CtConst.COLOR_RED, false, 3, 9);
+		Assert.Equal(new[] { Sq(4, 8), -1, -1, -1 }, corner.getAvailableMove(board));
+		Piece top = Put(board, CtConst.COLOR_BLACK, false, 4, 1);
+		Assert.Equal(CtConst.FIELD_TOP, top.mSide);
+		Assert.Equal(new[] { Sq(3, 0), Sq(5, 0), Sq(3, 2), Sq(5, 2) }, Moves(board, top));
+		Assert.False(top.canMoveTo(board, Sq(5, 3)));
+
+		Piece canon = Put(board, CtConst.COLOR_RED, true, 1, 7);
+		Assert.Equal(17, Moves(board, canon).Length);
+		Assert.Equal(Sq(1, 7), canon.mSquarePos);
+		Assert.True(canon.canMoveTo(board, Sq(1, 0)));
+		Assert.False(canon.canMoveTo(board, Sq(2, 6)));
+		Assert.Equal("phao_do", canon.mObject.GetComponent<UISprite>().spriteName);
+		Assert.Equal("si_den", top.mObject.GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void CanonCapturesOnlyOverExactlyOneScreen()
+	{
+		CotuongBoardController board = Board();
+		Piece canon = Put(board, CtConst.COLOR_RED, true, 1, 7);
+		Put(board, CtConst.COLOR_BLACK, true, 1, 2);
+		Assert.False(canon.canMoveTo(board, Sq(1, 2)));
+		Put(board, CtConst.COLOR_BLACK, false, 1, 4);
+		Assert.True(canon.canMoveTo(board, Sq(1, 2)));
+		Assert.False(canon.canMoveTo(board, Sq(1, 4)));
+		Assert.False(canon.canMoveTo(board, Sq(1, 3)));
+		Put(board, CtConst.COLOR_RED, false, 1, 5);
+		Assert.False(canon.canMoveTo(board, Sq(1, 2)));
+		Put(board, CtConst.COLOR_RED, false, 4, 7);
+		Put(board, CtConst.COLOR_BLACK, false, 6, 7);
+		Assert.True(canon.canMoveTo(board, Sq(6, 7)));
+		Assert.False(canon.canMoveTo(board, Sq(4, 7)));
+		Assert.Equal(new[] { Sq(1, 4), Sq(1, 6), Sq(0, 7), Sq(2, 7), Sq(3, 7), Sq(6, 7), Sq(1, 8), Sq(1, 9) }, Moves(board, canon));
+	}
+}
