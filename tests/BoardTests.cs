@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BoardTests
+{
+	static void Engine()
+	{
+		EngineHost.Reset();
+		EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "unity-stand-in", "boards-" + Guid.NewGuid().ToString("N") + ".json");
+	}
+
+	static void Run(float seconds) { EngineHost.Run(seconds); }
+
+	[Fact]
+	public void B11_CardValuesDecodePerGame()
+	{
+		Func<GameCode, int, string> card = (game, value) => { CCard c = new CCard(game, value, 0); return c.Rank + " " + c.Suit; };
+		Assert.Equal("ACE DIAMOND", card(GameCode.BA_CAY, 100));
+		Assert.Equal("ACE CLUB", card(GameCode.BA_CAY, 10));
+		Assert.Equal("NINE DIAMOND", card(GameCode.BA_CAY, 36));
+		Assert.Equal("THREE SPADE", card(GameCode.TIEN_LEN_MIEN_NAM, 0));
+		Assert.Equal("TWO HEART", card(GameCode.TIEN_LEN_MIEN_NAM, 51));
+		Assert.Equal("FOUR DIAMOND", card(GameCode.SAM, 6));
+		Assert.Equal("ACE SPADE", card(GameCode.PHOM, 0));
+		Assert.Equal("KING HEART", card(GameCode.PHOM, 51));
+		Assert.Equal("ACE CLUB", card(GameCode.POKER, 49));
+		Assert.Equal("TWO SPADE", card(GameCode.POKER, 0));
+		Assert.Equal("ACE SPADE", card(GameCode.CO_TUONG, 30));
+		Assert.Equal("3_spade", new CCard(GameCode.TIEN_LEN_MIEN_NAM, 0, 4).SpriteName);
+		Assert.Equal("13_heart", new CCard(GameCode.PHOM, 51, 4).SpriteName);
+	}
+
+	[Fact]
+	public void B10_InviteHintThenStepsFollowTheRoundThenCancelMarksTheGameSeen()
+	{
+		Engine();
+		Mine.Id = 7;
+		BaCayTutorial tutorial = Scene.Make<BaCayTutorial>(null);
+		tutorial.Tutorials = Enumerable.Range(0, 6).Select(i => new GameObject("Step" + i)).ToArray();
+		BasePlayerController seated = Scene.Make<BasePlayerController>(null), empty = Scene.Make<BasePlayerController>(null);
+		seated.Id = 7;
+		empty.Id = -1;
+		tutorial.StartInviteTutorial(new[] { seated, empty }.ToList());
+		Run(2.1f);
+		Assert.True(tutorial.InviteTutorial.activeSelf);
+		Run(2f);
+		Assert.False(tutorial.InviteTutorial.activeSelf);
+		Assert.True(tutorial.CancelTut.activeSelf);
+		Assert.True(tutorial.Tutorials[0].activeSelf);
+		Run(6f);
+		Assert.False(tutorial.Tutorials[0].activeSelf);
+		Assert.False(tutorial.Tutorials[1].activeSelf);
+		tutorial.IsStart = true;
+		Run(0.1f);
+		Assert.True(tutorial.Tutorials[1].activeSelf);
+		tutorial.Cancel();
+		Assert.False(tutorial.Tutorials[1].activeSelf);
+		Assert.False(tutorial.CancelTut.activeSelf);
+		Assert.Equal("1", SimpleJSON.JSON.Parse(PlayerPrefs.GetString("@TutCount"))["7"]["BA_CAY"].Value);
+		Assert.False(Tutorial.CanPlayTutorial(GameCode.BA_CAY));
+	}
+
+	[Fact]
+	public void B12_ChipsFallShowTheValueThenFlyToTheWinner()
+	{
+		Engine();
+		Scene.Make<SoundController>(null);
+		ChipEffect chips = Scene.Make<ChipEffect>(null);
+		for (int i = 0; i < 4; i++)
+		{
+			UISprite chip = Scene.Make<UISprite>(chips.gameObject, "Chip" + i);
+			chip.gameObject.AddComponent<TweenPosition>().enabled = false;
+			chip.gameObject.AddComponent<TweenPosition>().enabled = false;
+			chips.ListChips.Add(chip);
+		}
+		chips.onBet(0, 12500, true, new Vector3(10, 20, 0));
+		Assert.Equal("12,5K", chips.lblValue.text);
+		Assert.True(chips.PanelValue.activeSelf);
+		Run(1.05f);
+		Assert.Equal(new Vector3(-78, 8, 0), chips.ListChips[2].transform.localPosition);
+		Assert.Equal(new Vector3(10, 20, 0), chips.transform.position);
+
+		chips.onSetResult(new Vector3(0, 0, 0), new Vector3(300, -100, 0));
+		Assert.False(chips.PanelValue.activeSelf);
+		Run(2f);
+		Assert.Equal(new Vector3(300, -100, 0), chips.ListChips[0].transform.position);
+		Run(0.3f);
+		Assert.False(chips.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void B13_SliderRoundsMapsIntoRangeAcceptsAndCloses()
+	{
+		Engine();
+		CSlider slider = Scene.Make<CSlider>(null);
+		EventDelegate.Add(slider.Slider.onChange, slider.onSliderChange);
+		long accepted = 0;
+		slider.show(1000, 5000, 2345, v => accepted = v);
+		Assert.Equal("2,3K", slider.lblValue.text);
+		Assert.Equal(0.325f, slider.Slider.value, 3);
+		slider.Slider.value = 0.5f;
+		Assert.Equal("3K", slider.lblValue.text);
+		slider.onAcceptClick();
+		Assert.Equal(3000, accepted);
+		Assert.False(slider.gameObject.activeSelf);
+
+		slider.show(1000, 1000, 1000, v => accepted = v);
+		Assert.Equal(1f, slider.Slider.value);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Tick();
+		Assert.False(slider.gameObject.activeSelf);
+		Assert.Equal(3000, accepted);
+	}
+
+	[Fact]
+	public void B14_ButtonLookFollowsEnable()
+	{
+		Engine();
+		GameObject go = new GameObject("Button");
+		go.SetActive(false);
+		UIButton button = go.AddComponent<UIButton>();
+		CButton look = go.AddComponent<CButton>();
+		look.Background = Scene.Make<UISprite>(go);
+		look.lblTitle = Scene.Make<UILabel>(go);
+		go.SetActive(true);
+		Assert.Equal(UILabel.Effect.Outline, look.lblTitle.effectStyle);
+		look.setEnable(false);
+		Assert.False(button.isEnabled);
+		Assert.Equal((Color)new Color32(120, 120, 120, 255), look.Background.color);
+		Assert.Equal((Color)new Color32(36, 36, 36, 255), look.lblTitle.color);
+		Assert.Equal(UILabel.Effect.None, look.lblTitle.effectStyle);
+		look.setEnable(true);
+		Assert.True(button.isEnabled);
+		Assert.Equal(Color.white, look.Background.color);
+	}
+}
