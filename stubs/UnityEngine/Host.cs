@@ -367,7 +367,7 @@ namespace UnityEngine
 
 		internal bool Ready()
 		{
-			if (wait is WaitForSeconds) return Time.time + 1e-4f >= until;
+			if (wait is WaitForSeconds) return Time.frameCount > waitFrame && Time.time + 1e-4f >= until;
 			if (wait is Coroutine c) return c.done;
 			return Time.frameCount > waitFrame;
 		}
