@@ -10,7 +10,12 @@ public static partial class Scene
 	static partial void BuildBoards(GameObject root)
 	{
 		GeneralBoardController general = Make<GeneralBoardController>(root, "GeneralBoard");
+		// The UI camera, one world unit a pixel; Cờ tướng's board reads clicks through it.
+		Camera camera = Make<Camera>(root, "UICamera");
+		camera.orthographicSize = 360;
+		camera.gameObject.AddComponent<UICamera>();
 		EventDelegate.Add(general.btnReady.AddComponent<UIButton>().onClick, general.onReadyClick);
+		EventDelegate.Add(general.btnBackBg.gameObject.AddComponent<UIButton>().onClick, general.onBackClick);
 		Make<UILabel>(general.btnReady, "Label").text = "Sẵn sàng";
 		Make<UILabel>(general.lblViewing, "Label").text = "Đang xem";
 		Make<UILabel>(general.Jackpot, "txtJackPot");
@@ -18,7 +23,7 @@ public static partial class Scene
 		Make<PopupSlider>(root);
 		Make<JackpotWinEffect>(root).gameObject.SetActive(false);
 
-		// Templates under an inactive holder: they run no scripts, their copies do.
+		// Templates, built in the scene so that their GeneralBoardController field finds the scene's.
 		GameObject prefabs = new GameObject("BoardPrefabs");
 		prefabs.transform.SetParent(root.transform, false);
 		prefabs.SetActive(false);

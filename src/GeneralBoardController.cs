@@ -76,6 +76,14 @@ public class GeneralBoardController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Back asks to leave; while a leave waits for the round's end it withdraws it.
+	/// </summary>
+	public void onBackClick()
+	{
+		MessageSender.MExitBoardRequest(!waitToQuit, false);
+	}
+
+	/// <summary>
 	/// The jackpot button of a mini game opens that game's list of jackpot winners.
 	/// </summary>
 	public void OnJackPotMiniGameClick(GameCode game_code)

@@ -1,11 +1,96 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
 public class BoardTests
 {
+	// MessageTag values (the src class and the server's linked copy share the name).
+	internal const int Login = 1, Play = 12, Exit = 15, Ready = 17, Setting = 23, Chat = 24, Move = 25;
+
+	static BaseBoardController Board { get { return GameController.Instance.CurrentBoard; } }
+
+	static GeneralBoardController General { get { return GeneralBoardController.GetInstance(); } }
+
+	static BasePlayerController Slot(int i) { return Board.ListPlayers[i]; }
+
+	/// <summary>
+	/// A second player: a plain connection to the server stand-in that logs in and quick-plays. The
+	/// wire codec is reached by reflection, as both the stand-ins and the server hold a copy.
+	/// </summary>
+	internal sealed class Bot : IDisposable
+	{
+		readonly TcpClient client = new TcpClient("127.0.0.1", World.Server.Port);
+
+		public readonly string Name;
+
+		public Bot(string name, GameCode game)
+		{
+			Name = name;
+			Send(Login, 1, 0, 2, name, 3, name, 5, "pw");
+			Send(Play, 1, (int)game, 2, (int)TypeMoney.Zen);
+		}
+
+		public int Id { get { return World.Server.Accounts[Name].Id; } }
+
+		public void Send(int tag, params object[] keysAndValues)
+		{
+			Dictionary<byte, object> p = new Dictionary<byte, object> { { 100, tag } };
+			for (int i = 0; i < keysAndValues.Length; i += 2)
+			{
+				p[(byte)(int)keysAndValues[i]] = keysAndValues[i + 1];
+			}
+			Assembly wire = typeof(PhotonNetwork).Assembly;
+			dynamic m = Activator.CreateInstance(wire.GetType("ExitGames.Client.Photon.Wire.WireMessage"));
+			m.Code = (byte)200;
+			m.Parameters = p;
+			wire.GetType("ExitGames.Client.Photon.Wire.WireCodec").GetMethod("Write").Invoke(null, new object[] { client.GetStream(), m });
+		}
+
+		public void Dispose() { client.Close(); }
+	}
+
+	static bool Wait(Func<bool> condition) { return World.RunUntil(condition, 30f); }
+
+	/// <summary>
+	/// Logged in as "an", the board of game opened by quick play (after the bots, who sit first).
+	/// </summary>
+	internal static Bot[] Open(GameCode game, ServerOptions options, params string[] bots)
+	{
+		World.Start(options);
+		Assert.True(World.Login("an", "pw"));
+		Bot[] others = bots.Select(name => new Bot(name, game)).ToArray();
+		Wait(() => World.Server.Boards.Sum(b => b.Seated.Count()) == bots.Length);
+		GameController.CurrentGameId = game;
+		GameController.Instance.PanelGeneral.onPlayZenClick();
+		Assert.True(Wait(() => Board != null && Board.gameObject.activeSelf && Board.getPlayerById(Mine.Id) != null));
+		return others;
+	}
+
+	[Fact]
+	public void B1_SnapshotSeatsTheOwnPlayerFirstWithOwnerBetAndJackpot()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
+		Assert.Equal(Mine.Id, Slot(0).Id);
+		Assert.Equal("an", Slot(0).lblName.text);
+		Assert.Equal(bot.Id, Slot(5).Id);
+		Assert.Equal("binh", Slot(5).lblName.text);
+		Assert.True(Slot(5).iconOwner.activeSelf);
+		Assert.False(Slot(0).iconOwner.activeSelf);
+		Assert.False(Slot(1).Info.activeSelf);
+		Assert.Equal("Cược 100", General.lblBet.text);
+		Assert.Equal("Ba Cây", General.lblGameName.text);
+		Assert.False(General.lblViewing.activeSelf);
+		Assert.Equal("500K", General.Jackpot.transform.FindChild("txtJackPot").GetComponent<UILabel>().text);
+		Assert.True(General.btnReady.activeSelf);
+		World.Stop();
+	}
+
 	static void Engine()
 	{
 		EngineHost.Reset();
