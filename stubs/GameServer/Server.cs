@@ -92,7 +92,6 @@ namespace GameServer
 		public void Start()
 		{
 			listener = new TcpListener(IPAddress.Loopback, Options.Port);
-			listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 			listener.Start();
 			running = true;
 			loop = new Thread(Loop) { IsBackground = true, Name = "GameServer loop" };
