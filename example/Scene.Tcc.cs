@@ -34,6 +34,7 @@ public static partial class Scene
 			Make<UILabel>(chip, "Label");
 			Make<UISprite>(chip, "Icon");
 		}
+		tcc.rbBoards = Make<RadioButtonItem>(tcc.gameObject, "rbBoards");
 		for (int i = 0; i < 3; i++)
 		{
 			tccButton(tcc.rbBoards);

@@ -31,6 +31,7 @@ namespace valdero
 			UserBetGold = new long[3];
 			TempUserBetZen = new long[3];
 			TempUserBetGold = new long[3];
+			IsClick = true;
 			sprCell.color = Color.white;
 			lbEffect.gameObject.SetActive(false);
 			showUserBet();
