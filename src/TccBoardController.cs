@@ -165,8 +165,8 @@ public class TccBoardController : MonoBehaviour, IGame
 					}
 				}
 			}
-			Utils.PopulateTwoDimension<long>(0L, ListValuesPre[TypeMoney.Zen], 0, 0);
-			Utils.PopulateTwoDimension<long>(0L, ListValuesPre[TypeMoney.Gold], 0, 0);
+			Utils.PopulateTwoDimension<long>(0L, ListValuesCurrent[TypeMoney.Zen], 0, 0);
+			Utils.PopulateTwoDimension<long>(0L, ListValuesCurrent[TypeMoney.Gold], 0, 0);
 		}
 		CanX2Rebet = new Dictionary<TypeMoney, bool[]>();
 		// Color takes 0..1 floats, so these components are well above that range.
@@ -974,8 +974,8 @@ public class TccBoardController : MonoBehaviour, IGame
 
 	/// <summary>
 	/// Fails if any cell has a pending stake in either currency, or if the previous round totals 0.
-	/// For rebet the balance must cover the total; for x2, twice the balance must cover it.
-	/// Example: previous 100 and balance 60 fail rebet but pass x2.
+	/// For rebet the balance must cover the total; for x2, it must cover twice the total.
+	/// Example: previous 100 and balance 150 pass rebet but fail x2.
 	/// </summary>
 	public bool CheckCanRebetX2(bool is_rebet = true)
 	{
@@ -1001,7 +1001,7 @@ public class TccBoardController : MonoBehaviour, IGame
 		{
 			return false;
 		}
-		if ((!is_rebet || num2 < num) && (is_rebet || num2 * 2 < num))
+		if ((!is_rebet || num2 < num) && (is_rebet || num2 < num * 2))
 		{
 			return false;
 		}
