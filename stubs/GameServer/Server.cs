@@ -91,16 +91,19 @@ namespace GameServer
 
 		public void Start()
 		{
-			listener = new TcpListener(IPAddress.Loopback, Options.Port);
-			listener.Start();
+			TcpListener l = new TcpListener(IPAddress.Loopback, Options.Port);
+			l.Start();
+			listener = l;
 			running = true;
 			loop = new Thread(Loop) { IsBackground = true, Name = "GameServer loop" };
 			loop.Start();
 			new Thread(Accept) { IsBackground = true, Name = "GameServer accept" }.Start();
 		}
 
+		// A server whose Start failed (port taken) has nothing to stop.
 		public void Stop()
 		{
+			if (listener == null) return;
 			listener.Stop();
 			queue.Add(delegate {
 				foreach (Session s in Sessions.ToArray()) Kick(s);
