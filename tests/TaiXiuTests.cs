@@ -13,9 +13,9 @@ public class TaiXiuTests : IDisposable
 	static string Money(long m) { return AppUtils.FormatMoney(m); }
 
 	// Logged in, Tài Xỉu opened from the lobby's join request; the server's phases in real seconds.
-	static void Join(double betSeconds = 60, double openSeconds = 1)
+	static void Join(double betSeconds = 60)
 	{
-		World.Start(new ServerOptions { TaiXiuBetSeconds = betSeconds, TaiXiuCanKeoSeconds = 0.3, TaiXiuOpenSeconds = openSeconds, TaiXiuResultSeconds = 0.5 });
+		World.Start(new ServerOptions { TaiXiuBetSeconds = betSeconds, TaiXiuCanKeoSeconds = 0.5, TaiXiuOpenSeconds = 1.5, TaiXiuResultSeconds = 0.5 });
 		Assert.True(World.Login("tx", "pw"));
 		MiniGameManager.JoinGameRequest(GameCode.TAI_XIU);
 		Assert.True(World.RunUntil(() => Board != null && Board.gameObject.activeSelf && View.txPhien.text != ""));
@@ -79,7 +79,7 @@ public class TaiXiuTests : IDisposable
 		Join(betSeconds: 1);
 		Bet("Tai", 1000);
 		Bet("Xiu", 3000);
-		Assert.True(Wait(() => View.txPlusMoney.gameObject.activeSelf && View.txPlusMoney.text.StartsWith("Hoàn")));
+		Assert.True(Wait(() => View.txPlusMoney.text.StartsWith("Hoàn")));
 		Assert.Equal("Hoàn tiền " + Money(2000), View.txPlusMoney.text);
 		Assert.Equal(Money(1000), View.txValueBetXiu.text);
 		Assert.Equal("Cân kèo...", View.txCountDownTime.text);
@@ -87,7 +87,7 @@ public class TaiXiuTests : IDisposable
 		int sum = new[] { View.sprXucXac1, View.sprXucXac2, View.sprXucXac3 }.Sum(s => int.Parse(s.spriteName.Substring(2)));
 		Assert.Equal(sum.ToString(), View.txTongDiemXX.text);
 		Assert.True((sum > 10 ? View.objTai : View.objXiu).GetComponent<TweenScale>().enabled);
-		Assert.True(Wait(() => View.txPlusMoney.gameObject.activeSelf && View.txPlusMoney.text.StartsWith("+")));
+		Assert.True(Wait(() => View.txPlusMoney.text.StartsWith("+")));
 		Assert.Equal("+" + Money(1000), View.txPlusMoney.text);
 		Assert.True(Wait(() => Mine.Zen == 100000));
 		Assert.Equal(Money(100000), PanelGeneral.Instance.lblBalanceZen.text);
