@@ -52,7 +52,7 @@ static class Program
 		}
 		GameItem taiXiu = GameController.Instance.PanelGeneral.Grid.GetComponentsInChildren<GameItem>().First(item => item.GameId == GameCode.TAI_XIU);
 		UICamera.Click(taiXiu.gameObject);
-		Step("Mở Tài Xỉu", () => TaiXiuBoardController.Instance.gameObject.activeSelf && !GameController.Instance.Loading.activeSelf);
+		Step("Mở Tài Xỉu", () => MiniGameManager.Instance.TaiXiu.gameObject.activeSelf && !GameController.Instance.Loading.activeSelf);
 		string session = TaiXiuManager.Instance.txPhien.text;
 		TaiXiuManager.Instance.inputBetTai.value = "10000";
 		TaiXiuManager.Instance.btBetTai();

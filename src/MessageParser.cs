@@ -137,7 +137,7 @@ public class MessageParser
 		GameController.IsLogin = true;
 		GameController.IsLogout = false;
 		PanelLogin.isReload = true;
-		if (GameController.Instance.PanelLogin.CheckBoxSavePassword.value)
+		if (GameController.LoginType != LoginType.VEGASDK && GameController.Instance.PanelLogin.CheckBoxSavePassword.value)
 		{
 			PlayerPrefs.SetString("Username", Mine.Name);
 			PlayerPrefs.SetString("Password", Mine.Password);

@@ -22,8 +22,8 @@ public class MessageSender
 	}
 
 	/// <summary>
-	/// disconnect closes the connection after the request; the disconnect then takes the client
-	/// back to the login screen (GameController.IsLogout).
+	/// disconnect drops the player's data and closes the connection after the request; the
+	/// disconnect then takes the client back to the login screen (GameController.IsLogout).
 	/// </summary>
 	public static void MLogout(bool disconnect)
 	{
@@ -31,6 +31,7 @@ public class MessageSender
 		NetworkController.sendMessage(MessageTag.M_LOGOUT, new Dictionary<byte, object>());
 		if (disconnect)
 		{
+			Mine.clearUserInfor();
 			PhotonNetwork.Disconnect();
 		}
 	}

@@ -191,7 +191,7 @@ public class PanelGeneral : MonoBehaviour
     {
         MarkNewMail.gameObject.SetActive(false);
         GameController.Instance.CountMail = 0;
-        MarkNewMail.GetComponentInChildren<UILabel>().text = "0";
+        MarkNewMail.GetComponentInChildren<UILabel>(true).text = "0";
     }
 
     public void showListGame()

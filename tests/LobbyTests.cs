@@ -41,7 +41,7 @@ public class LobbyTests
 		Assert.True(World.RunUntil(() => GameController.Instance.PanelListBoard.gameObject.activeSelf));
 		Assert.Equal(GameCode.BA_CAY, GameController.CurrentGameId);
 		UICamera.Click(Item(GameCode.TAI_XIU));
-		Assert.True(World.RunUntil(() => TaiXiuBoardController.Instance.gameObject.activeSelf));
+		Assert.True(World.RunUntil(() => MiniGameManager.Instance.TaiXiu.gameObject.activeSelf));
 		World.Stop();
 	}
 

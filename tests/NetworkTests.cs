@@ -65,7 +65,7 @@ public class NetworkTests
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
 		MiniGameManager.JoinGameRequest(GameCode.TAI_XIU);
-		Assert.True(World.RunUntil(() => TaiXiuBoardController.Instance.gameObject.activeSelf));
+		Assert.True(World.RunUntil(() => MiniGameManager.Instance.TaiXiu.gameObject.activeSelf));
 		Assert.True(PanelMiniGame.Instance.Mark.activeSelf);
 		Assert.Equal("Tài Xỉu", PanelMiniGame.Instance.lblMark.text);
 		Assert.False(GameController.Instance.Loading.activeSelf);

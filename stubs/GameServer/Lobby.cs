@@ -140,7 +140,7 @@ namespace GameServer
 		}
 
 		// The web address lives as long as the process; it answers for the server started last,
-		// and drops the connection while that server is stopped.
+		// and with 503 while that server is stopped.
 		void StartHttp()
 		{
 			httpServer = this;
@@ -156,20 +156,16 @@ namespace GameServer
 			while (true) {
 				HttpListenerContext context = http.GetContext();
 				Server server = httpServer;
-				if (!server.running) {
-					context.Response.Abort();
-					continue;
-				}
 				ServerOptions o = server.Options;
-				object body = null;
 				string path = context.Request.Url.AbsolutePath;
+				object body = null;
 				if (path == "/version") {
 					body = new { o.MuaZen, o.MuaGold, o.NapThe, o.DoiThuong, TimeReady = o.TimeReady.ToString() };
 				} else if (path == "/maintain") {
 					body = new { o.Maintain, Message = o.MaintainMessage };
 				}
-				context.Response.StatusCode = body == null ? 404 : 200;
-				byte[] bytes = Encoding.UTF8.GetBytes(body == null ? "" : JsonSerializer.Serialize(body));
+				context.Response.StatusCode = !server.running ? 503 : body == null ? 404 : 200;
+				byte[] bytes = Encoding.UTF8.GetBytes(context.Response.StatusCode == 200 ? JsonSerializer.Serialize(body) : "");
 				context.Response.ContentType = "application/json";
 				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 				context.Response.Close();

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using GameServer;
 using UnityEngine;
 
@@ -41,6 +43,7 @@ public static class World
 		PanelLogin login = GameController.Instance.PanelLogin;
 		login.inputUsername.value = name;
 		login.inputPassword.value = password;
+		GameController.Instance.Toast.gameObject.SetActive(false);
 		login.onLoginClick();
 		RunUntil(() => GameController.IsLogin || GameController.Instance.Toast.gameObject.activeSelf);
 		return GameController.IsLogin;
@@ -66,26 +69,33 @@ public static class World
 		return Scene.Screen();
 	}
 
-	// Static fields back to their initial values, as in a new process.
+	static Dictionary<FieldInfo, object> initialStatics;
+
+	// The game's static fields back to the values they had at the first start, as in a new process.
 	static void ResetStatics()
 	{
-		foreach (Type t in typeof(GameController).Assembly.GetTypes())
+		if (initialStatics == null)
 		{
-			if (t.ContainsGenericParameters)
+			initialStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(GameController).Assembly.GetTypes())
 			{
-				continue;
-			}
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (!f.IsLiteral && !f.IsInitOnly)
+				if (t.ContainsGenericParameters)
 				{
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					continue;
+				}
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!f.IsLiteral && !f.IsInitOnly)
+					{
+						initialStatics[f] = f.GetValue(null);
+					}
 				}
 			}
-			if (t.TypeInitializer != null)
-			{
-				t.TypeInitializer.Invoke(null, null);
-			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> field in initialStatics)
+		{
+			field.Key.SetValue(null, field.Value);
 		}
 	}
 }
