@@ -1,5 +1,4 @@
 // The TCC board (six cells, three boards, two currencies), as its scene file would hold it.
-using System.Collections.Generic;
 using UnityEngine;
 using valdero;
 
