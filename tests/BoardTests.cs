@@ -100,6 +100,171 @@ public class BoardTests
 	static void Run(float seconds) { EngineHost.Run(seconds); }
 
 	[Fact]
+	public void B2_AnotherPlayerFillsASeatThenLeavesItEmpty()
+	{
+		Open(GameCode.BA_CAY, null);
+		using Bot bot = new Bot("binh", GameCode.BA_CAY);
+		Assert.True(Wait(() => Slot(1).lblName.text == "binh"));
+		Assert.True(Slot(1).Info.activeSelf);
+		Assert.Equal(bot.Id, Slot(1).Id);
+		bot.Send(Exit, 1, true, 2, false);
+		Assert.True(Wait(() => !Slot(1).Info.activeSelf));
+		Assert.Equal(-1, Slot(1).Id);
+		World.Stop();
+	}
+
+	[Fact]
+	public void B3_ReadyClickShowsTheReadyMark()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
+		UICamera.Click(General.btnReady);
+		Assert.False(General.btnReady.activeSelf);
+		Assert.True(Wait(() => Slot(0).iconReady.activeSelf));
+		Assert.True(Slot(0).Ready);
+		Assert.False(Slot(5).iconReady.activeSelf);
+		World.Stop();
+	}
+
+	[Fact]
+	public void B4_NewOwnerAloneMarkedWithTheIconScaling()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
+		Assert.False(Mine.IsBoardOwner);
+		bot.Send(Exit, 1, true, 2, false);
+		Assert.True(Wait(() => Slot(0).iconOwner.activeSelf));
+		Assert.True(Mine.IsBoardOwner);
+		Assert.True(Slot(0).iconOwner.GetComponent<TweenScale>().enabled);
+		Assert.Equal(1, Board.ListPlayers.Count(p => p.iconOwner.activeSelf));
+		World.Stop();
+	}
+
+	[Fact]
+	public void B5_StartOnceAllAreReadyClearsMarksAndHidesPopups()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { BoardRoundSeconds = 60 }, "binh")[0];
+		GameController.Instance.PopupInviteToPlay.gameObject.SetActive(true);
+		GameController.Instance.PopupSlider.gameObject.SetActive(true);
+		UICamera.Click(General.btnReady);
+		Assert.True(Wait(() => Slot(0).iconReady.activeSelf));
+		Assert.Equal(BoardStatus.FINISHED, Board.Status);
+		bot.Send(Ready, 1, true);
+		Assert.True(Wait(() => Board.Status == BoardStatus.PLAYING));
+		Assert.False(Slot(0).iconReady.activeSelf);
+		Assert.False(Slot(5).iconReady.activeSelf);
+		Assert.Equal(PlayerStatus.PLAYING, Slot(5).Status);
+		Assert.False(General.btnReady.activeSelf);
+		Assert.False(GameController.Instance.PopupInviteToPlay.gameObject.activeSelf);
+		Assert.False(GameController.Instance.PopupSlider.gameObject.activeSelf);
+		World.Stop();
+	}
+
+	[Fact]
+	public void B6_EachGameEndsItsRoundWithSettledBalancesBackToFinished()
+	{
+		foreach (GameCode game in new[] { GameCode.BA_CAY, GameCode.TIEN_LEN_MIEN_NAM, GameCode.PHOM, GameCode.SAM, GameCode.XOC_DIA, GameCode.POKER, GameCode.CO_TUONG })
+		{
+			using Bot bot = Open(game, new ServerOptions { BoardRoundSeconds = 0.3, BoardJackpotStart = 0 }, "binh")[0];
+			BasePlayerController other = Board.getPlayerById(bot.Id);
+			if (game != GameCode.POKER)
+			{
+				UICamera.Click(General.btnReady);
+				bot.Send(Ready, 1, true);
+			}
+			Assert.True(Wait(() => Board.Status == BoardStatus.PLAYING));
+			if (game == GameCode.CO_TUONG)
+			{
+				bot.Send(Exit, 1, true, 2, false);
+			}
+			Assert.True(Wait(() => Mine.Zen != 100000));
+			Account me = World.Server.Accounts["an"], them = World.Server.Accounts["binh"];
+			Assert.Equal(me.Zen, Mine.Zen);
+			Assert.Equal(200000 - 2, me.Zen + them.Zen);
+			Assert.Equal(AppUtils.FormatMoney(me.Zen, true), Slot(0).lblBalance.text);
+			Assert.Equal(AppUtils.FormatMoney(them.Zen, true), other.lblBalance.text);
+			Assert.Equal(game != GameCode.CO_TUONG, General.Jackpot.activeSelf);
+			Assert.Equal(game == GameCode.CO_TUONG ? "" : game == GameCode.POKER ? "0" : "2", General.Jackpot.transform.FindChild("txtJackPot").GetComponent<UILabel>().text);
+			Assert.True(Wait(() => Board.Status == BoardStatus.FINISHED));
+			Assert.Equal(game != GameCode.POKER, General.btnReady.activeSelf);
+			World.Stop();
+		}
+	}
+
+	[Fact]
+	public void B7_LeavingDuringARoundIsQueuedThenWithdrawn()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { BoardRoundSeconds = 60 }, "binh")[0];
+		BaCayBoardController baCay = (BaCayBoardController)Board;
+		UICamera.Click(General.btnReady);
+		bot.Send(Ready, 1, true);
+		Assert.True(Wait(() => Board.Status == BoardStatus.PLAYING));
+		baCay.AutoReady.value = true;
+		UICamera.Click(General.btnBackBg.gameObject);
+		Assert.True(Wait(() => General.waitToQuit));
+		Assert.Equal((Color)new Color32(255, 0, 0, 255), General.btnBackBg.color);
+		Assert.Equal(Localization.Get("cancel"), PopupSettings.GetInstance().lblQuitBoard.text);
+		Assert.False(baCay.AutoReady.value);
+		UICamera.Click(General.btnBackBg.gameObject);
+		Assert.True(Wait(() => !General.waitToQuit));
+		Assert.Equal(Color.white, General.btnBackBg.color);
+		Assert.Equal(Localization.Get("quit"), PopupSettings.GetInstance().lblQuitBoard.text);
+		Assert.Same(baCay, Board);
+		World.Stop();
+	}
+
+	[Fact]
+	public void B8_OwnerChangesTheBetAndEveryoneMustReadyAgain()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
+		UICamera.Click(General.btnReady);
+		Assert.True(Wait(() => Slot(0).iconReady.activeSelf));
+		bot.Send(Setting, 1, (int)BoardSettingCode.BET, 2, 1000L);
+		Assert.True(Wait(() => Board.Bet == 1000));
+		Assert.False(Slot(0).iconReady.activeSelf);
+		Assert.True(General.btnReady.activeSelf);
+		bot.Send(Setting, 1, (int)BoardSettingCode.MAX_PLAYER, 2, 4L);
+		Assert.True(Wait(() => Board.MaxPlayer == 4));
+		World.Stop();
+	}
+
+	[Fact]
+	public void B9_ChatShowsInTheSendersBubbleForAWhile()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
+		bot.Send(Chat, 1, "xin chào");
+		Assert.True(Wait(() => Slot(5).Chat.activeSelf));
+		Assert.Equal("xin chào", Slot(5).lblChat.text);
+		Assert.Contains("xin chào", World.Screen());
+		EngineHost.Run(3.1f);
+		Assert.False(Slot(5).Chat.activeSelf);
+		World.Stop();
+	}
+
+	[Fact]
+	public void SeatsRotateSoTheOwnSeatComesFirst()
+	{
+		Bot[] bots = Open(GameCode.TIEN_LEN_MIEN_NAM, null, "a", "b", "c");
+		Assert.Equal(new[] { "an", "a", "b", "c" }, Board.ListPlayers.Select(p => p.lblName.text).ToArray());
+		Assert.Equal(3, Mine.ServerPosition);
+		foreach (Bot bot in bots) bot.Dispose();
+		World.Stop();
+	}
+
+	[Fact]
+	public void IdleKickSendsTheNotReadyBackToTheGameList()
+	{
+		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { TimeReady = 1 }, "binh")[0];
+		Assert.True(Wait(() => GameController.CurrentScreen == ScreenCode.LIST_GAMES));
+		Assert.InRange(Time.time, 1f, 10f);
+		Assert.Null(Board);
+		GameController.Instance.PanelGeneral.onPlayZenClick();
+		Assert.True(Wait(() => Board != null && Board.getPlayerById(Mine.Id) != null));
+		UICamera.Click(General.btnReady);
+		EngineHost.Run(2.5f);
+		Assert.NotNull(Board);
+		World.Stop();
+	}
+
+	[Fact]
 	public void B11_CardValuesDecodePerGame()
 	{
 		Func<GameCode, int, string> card = (game, value) => { CCard c = new CCard(game, value, 0); return c.Rank + " " + c.Suit; };

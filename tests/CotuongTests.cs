@@ -1,4 +1,5 @@
 using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -63,5 +64,46 @@ public class CotuongTests
 		Assert.True(canon.canMoveTo(board, Sq(6, 7)));
 		Assert.False(canon.canMoveTo(board, Sq(4, 7)));
 		Assert.Equal(new[] { Sq(1, 4), Sq(1, 6), Sq(0, 7), Sq(2, 7), Sq(3, 7), Sq(6, 7), Sq(1, 8), Sq(1, 9) }, Moves(board, canon));
+	}
+
+	// A tap at a point of the board (its local space, as Piece places sprites) through the UI camera.
+	static void Tap(CotuongBoardController board, Vector3 local)
+	{
+		EngineHost.MousePosition = board.BoardCollider.transform.position + local + new Vector3(640, 360, 0);
+		UICamera.Click(board.BoardCollider.gameObject);
+	}
+
+	[Fact]
+	public void X1_TapsSelectAnOwnPieceAndMoveItAndTheOthersMovesArrive()
+	{
+		BoardTests.Open(GameCode.CO_TUONG, null);
+		using BoardTests.Bot bot = new BoardTests.Bot("binh", GameCode.CO_TUONG);
+		CotuongBoardController board = (CotuongBoardController)GameController.Instance.CurrentBoard;
+		Assert.True(World.RunUntil(() => board.ListPlayers[1].lblName.text == "binh"));
+		UICamera.Click(GeneralBoardController.GetInstance().btnReady);
+		bot.Send(BoardTests.Ready, 1, true);
+		Assert.True(World.RunUntil(() => board.Status == BoardStatus.PLAYING));
+		Assert.Equal(CtConst.COLOR_RED, board.MyColor);
+		Piece canon = board.getPieceAt2(Sq(1, 7));
+		Tap(board, Piece.squareToLocal(Sq(1, 7)));
+		Assert.True(board.SelectMark.activeSelf);
+		Assert.Equal(Piece.squareToLocal(Sq(1, 7)), board.SelectMark.transform.localPosition);
+		Tap(board, Piece.squareToLocal(Sq(1, 3)) + new Vector3(20, -20, 0));
+		Assert.Same(canon, board.getPieceAt2(Sq(1, 3)));
+		Assert.Null(board.getPieceAt2(Sq(1, 7)));
+		Assert.Equal(Piece.squareToLocal(Sq(1, 3)), canon.mObject.transform.localPosition);
+		Assert.False(board.SelectMark.activeSelf);
+		Assert.Equal(CtConst.COLOR_BLACK, board.Turn);
+		Tap(board, Piece.squareToLocal(Sq(1, 3)));
+		Assert.False(board.SelectMark.activeSelf);
+
+		bot.Send(BoardTests.Move, 1, Sq(7, 2), 2, Sq(4, 2));
+		Assert.True(World.RunUntil(() => board.getPieceAt2(Sq(4, 2)) != null));
+		Assert.Equal("phao_den", board.getPieceAt2(Sq(4, 2)).mObject.GetComponent<UISprite>().spriteName);
+		Tap(board, Piece.squareToLocal(Sq(1, 3)));
+		Tap(board, new Vector3(700, -(87 + 3 * 65), 0));
+		Assert.Same(canon, board.getPieceAt2(Sq(8, 3)));
+		Assert.True(World.RunUntil(() => World.Server.Boards.Single(b => b.Seated.Any()).Pieces.ContainsKey(Sq(8, 3))));
+		World.Stop();
 	}
 }
