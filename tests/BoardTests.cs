@@ -250,6 +250,26 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void JoiningDuringARoundViewsUntilItEnds()
+	{
+		World.Start(new ServerOptions { BoardRoundSeconds = 1 });
+		Assert.True(World.Login("an", "pw"));
+		using Bot a = new Bot("a", GameCode.SAM), b = new Bot("b", GameCode.SAM);
+		a.Send(Ready, 1, true);
+		b.Send(Ready, 1, true);
+		Assert.True(Wait(() => World.Server.Boards.Any(x => x.Status == (int)BoardStatus.PLAYING)));
+		GameController.CurrentGameId = GameCode.SAM;
+		GameController.Instance.PanelGeneral.onPlayZenClick();
+		Assert.True(Wait(() => Board != null && General.lblViewing.activeSelf));
+		Assert.Contains("Đang xem", World.Screen());
+		Assert.Equal(PlayerStatus.VIEWING, Slot(0).Status);
+		Assert.False(General.btnReady.activeSelf);
+		Assert.True(Wait(() => !General.lblViewing.activeSelf && General.btnReady.activeSelf));
+		Assert.Equal(PlayerStatus.FINISHED, Mine.Status);
+		World.Stop();
+	}
+
+	[Fact]
 	public void IdleKickSendsTheNotReadyBackToTheGameList()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { TimeReady = 1 }, "binh")[0];

@@ -227,6 +227,7 @@ namespace GameServer
 			Pay(winner.Session.Account, b.TypeMoney, won - fee);
 			winner.Session.Account.WinTime++;
 			b.Status = BdFinished;
+			Seat[] viewers = b.Seated.Where(x => x.Status == PsViewing).ToArray();
 			foreach (Seat x in b.Seated) x.Status = PsFinished;
 			BoardSend(b, MessageTag.S_END_GAME, new Dictionary<byte, object> {
 				{ 1, b.Seated.Select(x => Balance(x.Session.Account, b.TypeMoney)).ToArray() },
@@ -234,6 +235,8 @@ namespace GameServer
 				{ 3, winner.Session.Account.Id },
 				{ 5, jackpots[b.Game] },
 			});
+			// Those who sat down during the round get the board afresh, now as players.
+			foreach (Seat x in viewers) SendMain(x.Session, MessageTag.S_BOARD_INFO, BoardInfo(b, x));
 			foreach (Seat x in b.Seated.Where(x => x.Leaving).ToArray()) Leave(b, x);
 			// Poker deals again after a pause as long as it is not playing.
 			Schedule(Options.BoardRoundSeconds, () => TryStart(b));
