@@ -2,18 +2,14 @@ using UnityEngine;
 
 public class PopupSettings : MonoBehaviour
 {
-	private static PopupSettings instance;
-
 	public UILabel lblQuitBoard;
 
-	private void Awake()
-	{
-		instance = this;
-	}
-
+	/// <summary>
+	/// GameController's settings popup, whether or not it has been opened yet.
+	/// </summary>
 	public static PopupSettings GetInstance()
 	{
-		return instance;
+		return GameController.Instance.PopupSettings;
 	}
 
 	public void show()
