@@ -16,9 +16,9 @@ public static partial class Scene
 		ChiTietPhien chiTiet = Make<ChiTietPhien>(go, "ChiTietPhien");
 		Object.DestroyImmediate(chiTiet.itemPrefab);
 		chiTiet.itemPrefab = row;
-		txButton(go, "ChiTietNext", chiTiet.btNext).transform.parent = chiTiet.transform;
-		txButton(go, "ChiTietPrev", chiTiet.btPrev).transform.parent = chiTiet.transform;
-		txButton(go, "ChiTietClose", chiTiet.btClose).transform.parent = chiTiet.transform;
+		txButton(chiTiet.gameObject, "ChiTietNext", chiTiet.btNext);
+		txButton(chiTiet.gameObject, "ChiTietPrev", chiTiet.btPrev);
+		txButton(chiTiet.gameObject, "ChiTietClose", chiTiet.btClose);
 		chiTiet.gameObject.SetActive(false);
 
 		TaiXiuManager view = Make<TaiXiuManager>(go, "TaiXiuManager");
