@@ -81,12 +81,6 @@ public class MessageParser
 		case MessageTag.S_START_GAME:
 			board.onStartGame(response);
 			break;
-		case MessageTag.S_TURN:
-			board.onTurn(response);
-			break;
-		case MessageTag.S_UPDATE_MONEY:
-			board.updateMoney(response);
-			break;
 		case MessageTag.S_END_GAME:
 			board.onBaseEndGame(response);
 			break;

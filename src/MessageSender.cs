@@ -92,13 +92,6 @@ public class MessageSender
 		NetworkController.sendMessage(MessageTag.M_MOVE, data);
 	}
 
-	public static void MChat(string message)
-	{
-		Dictionary<byte, object> data = new Dictionary<byte, object>();
-		data[1] = message;
-		NetworkController.sendMessage(MessageTag.M_CHAT, data);
-	}
-
 	public static void MGetListAdvertisement()
 	{
 		NetworkController.sendMessage(MessageTag.M_ADVERTISEMENTS, new Dictionary<byte, object>());

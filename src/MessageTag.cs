@@ -24,16 +24,12 @@ public class MessageTag
 	public const int S_SET_OWNER = 18;
 	public const int S_START_GAME = 19;
 	public const int S_END_GAME = 20;
-	public const int S_TURN = 21;
-	public const int S_UPDATE_MONEY = 22;
 	public const int M_CHANGE_BOARD_SETTING = 23;
 	public const int S_CHANGE_BOARD_SETTING = 23;
 	public const int M_CHAT = 24;
 	public const int S_CHAT = 24;
 	public const int M_MOVE = 25;
 	public const int S_MOVE = 25;
-	public const int M_BET = 26;
-	public const int S_BET = 26;
 
 	public const int M_ADVERTISEMENTS = 30;
 	public const int S_ADVERTISEMENTS = 30;
