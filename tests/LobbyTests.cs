@@ -46,6 +46,24 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void G2_GameAndMiniGamePanels()
+	{
+		World.Start();
+		Assert.True(World.Login("nam", "123"));
+		PanelListGame panel = GameController.Instance.PanelListGame;
+		panel.show();
+		GameItem[] items = panel.ListGameArea.GetComponentsInChildren<GameItem>();
+		Assert.Equal(7, items.Length);
+		UICamera.Click(items[1].gameObject);
+		Assert.True(World.RunUntil(() => GameController.CurrentScreen == ScreenCode.LIST_BOARDS));
+		Assert.Equal(GameCode.TIEN_LEN_MIEN_NAM, GameController.CurrentGameId);
+		Utils.cleanAllChilds(panel.ListGameArea);
+		GameController.Instance.setScreen(ScreenCode.LIST_MINI_GAMES);
+		Assert.Equal(new[] { "Tài Xỉu", "Tôm Cua Cá", "Slot" }, panel.ListGameArea.GetComponentsInChildren<GameItem>().Select(item => item.lblName.text));
+		World.Stop();
+	}
+
+	[Fact]
 	public void G3_BoardListThenABoardOpens()
 	{
 		World.Start();
