@@ -25,7 +25,7 @@ namespace Assets.Kp.BaseMiniGame.Games.SlotMachineCommon
 			transform.localPosition = Vector3.down * slot * height;
 		}
 
-		// One step of the spin takes the 0.1 s between two RollCells calls; a single move eases in slower.
+		// One step of the spin takes the 0.1 s between two RollCells calls; a lone move takes 0.3 s.
 		public void TweenMoveTo (int slot, bool forever) {
 			TweenPosition tween = GetComponent<TweenPosition>();
 			tween.from = transform.localPosition;
