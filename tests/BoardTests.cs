@@ -272,14 +272,15 @@ public class BoardTests
 	[Fact]
 	public void IdleKickSendsTheNotReadyBackToTheGameList()
 	{
-		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { TimeReady = 1 }, "binh")[0];
+		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
+		float joined = Time.time;
 		Assert.True(Wait(() => GameController.CurrentScreen == ScreenCode.LIST_GAMES));
-		Assert.InRange(Time.time, 1f, 10f);
+		Assert.InRange(Time.time - joined, 10f, 10.5f);
 		Assert.Null(Board);
 		GameController.Instance.PanelGeneral.onPlayZenClick();
 		Assert.True(Wait(() => Board != null && Board.getPlayerById(Mine.Id) != null));
 		UICamera.Click(General.btnReady);
-		EngineHost.Run(2.5f);
+		EngineHost.Run(10.5f);
 		Assert.NotNull(Board);
 		World.Stop();
 	}
