@@ -41,8 +41,6 @@ public class UIButton : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-	public static UIToggle current;
-
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] bool mIsActive;
 
@@ -57,10 +55,7 @@ public class UIToggle : MonoBehaviour
 		if (mIsActive == state)
 			return;
 		mIsActive = state;
-		UIToggle previous = current;
-		current = this;
 		EventDelegate.Execute(onChange);
-		current = previous;
 	}
 
 	void OnClick()
@@ -73,7 +68,7 @@ public class UIToggle : MonoBehaviour
 // A tap gives the input the keyboard focus, which only one input holds at a time.
 public class UIInput : MonoBehaviour
 {
-	public static UIInput selection;
+	static UIInput selection;
 
 	public string value = "";
 
@@ -101,8 +96,6 @@ public class UIPopupList : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-	public static UISlider current;
-
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue;
 
@@ -115,10 +108,7 @@ public class UISlider : MonoBehaviour
 			if (v == mValue)
 				return;
 			mValue = v;
-			UISlider previous = current;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = previous;
 		}
 	}
 }

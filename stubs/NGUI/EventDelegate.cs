@@ -23,12 +23,6 @@ public class EventDelegate
 			mMethodName = call.Method.Name;
 	}
 
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		mTarget = target;
-		mMethodName = methodName;
-	}
-
 	Callback Get()
 	{
 		if (mCallback == null && mTarget != null)

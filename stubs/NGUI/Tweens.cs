@@ -2,59 +2,27 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Moves a value from `from` to `to` over `duration` seconds of frames once enabled (after `delay`).
-// Once: stops at the end, switches itself off and runs onFinished; Loop restarts; PingPong turns.
+// Moves a value from `from` to `to` over `duration` seconds of frames while enabled; at the end it
+// switches itself off and runs onFinished.
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
-	public static UITweener current;
-
-	public Style style;
 	public float duration = 1f;
-	public float delay;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float mFactor;
 	float mDirection = 1f;
-	bool mStarted;
-	float mStartTime;
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-	}
 
 	protected abstract void OnUpdate(float factor);
 
 	void Update()
 	{
-		if (!mStarted)
-		{
-			mStarted = true;
-			mStartTime = Time.time + delay;
-		}
-		if (Time.time < mStartTime)
-			return;
 		mFactor += duration > 0f ? mDirection * Time.deltaTime / duration : mDirection;
-		if (style == Style.Loop)
-		{
-			mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mDirection = -mDirection;
-		}
-		else if ((mDirection > 0f && mFactor >= 1f) || (mDirection < 0f && mFactor <= 0f))
+		if ((mDirection > 0f && mFactor >= 1f) || (mDirection < 0f && mFactor <= 0f))
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			OnUpdate(mFactor);
 			enabled = false;
-			UITweener previous = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = previous;
 			return;
 		}
 		OnUpdate(mFactor);
@@ -70,20 +38,15 @@ public abstract class UITweener : MonoBehaviour
 		Play(false);
 	}
 
-	public void Play(bool forward)
+	void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
-		if (!enabled)
-		{
-			mStarted = false;
-			enabled = true;
-		}
+		enabled = true;
 	}
 
 	// Back to the start of the current direction, shown at once; plays again when enabled.
 	public void ResetToBeginning()
 	{
-		mStarted = false;
 		mFactor = mDirection < 0f ? 1f : 0f;
 		OnUpdate(mFactor);
 	}
@@ -122,7 +85,7 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	public float value
+	float value
 	{
 		get
 		{
@@ -151,7 +114,6 @@ public class TweenAlpha : UITweener
 		tween.from = tween.value;
 		tween.to = alpha;
 		tween.duration = duration;
-		tween.style = Style.Once;
 		tween.PlayForward();
 		tween.ResetToBeginning();
 		return tween;

@@ -44,13 +44,11 @@ public class UIPanel : UIRect
 	}
 }
 
-// Lays out its active children in rows of maxPerLine cells (0: one row); while enabled it does so
-// on the next frame and then switches itself off.
+// Lays out its active children in one row, cellWidth apart; while enabled it does so on the next
+// frame and then switches itself off.
 public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public int maxPerLine;
 	public Comparison<Transform> onCustomSort;
 
 	void Update()
@@ -71,11 +69,7 @@ public class UIGrid : MonoBehaviour
 		if (onCustomSort != null)
 			list.Sort(onCustomSort);
 		for (int i = 0; i < list.Count; i++)
-		{
-			int x = maxPerLine > 0 ? i % maxPerLine : i;
-			int y = maxPerLine > 0 ? i / maxPerLine : 0;
-			list[i].localPosition = new Vector3(x * cellWidth, -y * cellHeight, 0f);
-		}
+			list[i].localPosition = new Vector3(i * cellWidth, 0f, 0f);
 	}
 }
 
