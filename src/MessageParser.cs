@@ -10,10 +10,6 @@ public class MessageParser
 {
 	public static void parse(OperationResponse response)
 	{
-		if (!response.Parameters.ContainsKey(100))
-		{
-			return;
-		}
 		int tag = (int)response[100];
 		if (response.ReturnCode != 0)
 		{

@@ -51,11 +51,7 @@ public class MiniGameManager : MonoBehaviour
 	{
 		int code = (int)operation_response[102];
 		int subOperationCode = (int)operation_response[103];
-		IGame game;
-		if (Instance.Games.TryGetValue(code, out game))
-		{
-			game.OnOperationResponse(subOperationCode, operation_response);
-		}
+		Instance.Games[code].OnOperationResponse(subOperationCode, operation_response);
 	}
 
 	public static void JoinGameRequest(GameCode game_id)

@@ -1,4 +1,3 @@
-using Photon.LoadBalancing.KpServer.BaseMiniGame.Games;
 using UnityEngine;
 
 /// <summary>
@@ -20,8 +19,7 @@ public class PanelMiniGame : MonoBehaviour
 	public void showBoard(GameCode game_id)
 	{
 		gameObject.SetActive(true);
-		IGame game;
-		lblMark.text = MiniGameManager.Instance.Games.TryGetValue((int)game_id, out game) ? game.Name : string.Empty;
+		lblMark.text = MiniGameManager.Instance.Games[(int)game_id].Name;
 		Mark.SetActive(true);
 	}
 

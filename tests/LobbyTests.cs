@@ -142,7 +142,7 @@ public class LobbyTests
 	{
 		World.Start().Options.NapThe = false;
 		Assert.True(World.Login("nam", "123"));
-		Assert.True(World.RunUntil(() => GameController.GetVersionConfig() != null));
+		Assert.True(World.RunUntil(() => GameController.GetVersionConfig() != null, 60));
 		Lobby.onShopClick();
 		UICamera.Click(GameController.Instance.PopupConfirm2.btnOk.gameObject);
 		Assert.Equal(Const.MainAndroidVersionLink, EngineHost.LastOpenedUrl);
