@@ -85,12 +85,12 @@ public class NetworkingPeer
 	{
 		try {
 			l.Client.Connect(host, port);
+			l.Client.NoDelay = true;
 		} catch (Exception e) when (e is SocketException || e is ObjectDisposedException) {
 			l.Closed = true;
 			Post(l, delegate { Lost(e.Message, b => b.OnFailedToConnectToPhoton(DisconnectCause.ExceptionOnConnect)); });
 			return;
 		}
-		l.Client.NoDelay = true;
 		Post(l, delegate {
 			l.Established = true;
 			Call(b => b.OnConnectedToMaster());
