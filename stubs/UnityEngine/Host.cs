@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
-		internal static readonly List<KeyValuePair<float, Object>> delayedDestroy = new List<KeyValuePair<float, Object>>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -52,7 +51,6 @@ namespace UnityEngine
 			behaviours.Clear();
 			coroutines.Clear();
 			pendingDestroy.Clear();
-			delayedDestroy.Clear();
 			resources.Clear();
 			scenes.Clear();
 			FrameHooks.Clear();
@@ -79,7 +77,7 @@ namespace UnityEngine
 		}
 
 		// Turns a built object tree into a prefab asset: out of the scene, no scripts run on it, kept across scene loads.
-		public static void MakePrefab(GameObject go)
+		static void MakePrefab(GameObject go)
 		{
 			go.transform.SetParent(null, false);
 			go.isAsset = true;
@@ -145,11 +143,6 @@ namespace UnityEngine
 				coroutines.RemoveAll(c => c.done);
 				foreach (Behaviour b in all)
 					if (b.onEnabled && b.started && !b.destroyed) Call(b, "LateUpdate");
-				foreach (var d in delayedDestroy.FindAll(p => p.Key <= Time.time))
-				{
-					delayedDestroy.Remove(d);
-					pendingDestroy.Add(d.Value);
-				}
 				while (pendingDestroy.Count > 0)
 				{
 					Object o = pendingDestroy[0];
@@ -173,7 +166,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && !go.isAsset && !go.dontDestroy && go.transform.parent == null) DestroyObject(go);
+				if (!go.destroyed && !go.isAsset && go.transform.parent == null) DestroyObject(go);
 			activeScene = name;
 			deferDepth++;
 			try { build(); }

@@ -9,9 +9,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
 		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine(e); }
 	}
@@ -25,10 +23,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow
+		None = 0, Return = 13, Escape = 27
 	}
 
 	public static class Application
@@ -55,7 +50,6 @@ namespace UnityEngine
 
 		public static string deviceModel { get { return Environment.MachineName; } }
 
-		public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
 	}
 
 	public static class Screen
@@ -66,16 +60,13 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 1f;
-		public float fieldOfView = 60f;
 
+		// An orthographic camera: orthographicSize world units from the screen's middle to its top edge.
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
-			float half = orthographic ? orthographicSize : p.z * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-			float k = half / (Screen.height * 0.5f);
-			var local = new Vector3((p.x - Screen.width * 0.5f) * k, (p.y - Screen.height * 0.5f) * k, p.z);
-			return transform.position + transform.rotation * local;
+			float k = orthographicSize / (Screen.height * 0.5f);
+			return transform.position + new Vector3((p.x - Screen.width * 0.5f) * k, (p.y - Screen.height * 0.5f) * k, p.z);
 		}
 	}
 
@@ -121,32 +112,24 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
-
 		internal TextAsset(byte[] data) { this.data = data; }
 
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-
-		public byte[] bytes { get { return data; } }
 	}
 
 	public static class Resources
 	{
 		static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-		public static Object Load(string path, Type type)
+		public static T Load<T>(string path) where T : Object
 		{
 			Object o;
-			if (EngineHost.resources.TryGetValue(path, out o)) return type.IsInstanceOfType(o) ? o : null;
-			if (type != typeof(Object) && type != typeof(TextAsset)) return null;
+			if (EngineHost.resources.TryGetValue(path, out o)) return o as T;
+			if (typeof(T) != typeof(TextAsset)) return null;
 			foreach (string ext in textExtensions)
 			{
 				string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Resources", path + ext);
-				if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = System.IO.Path.GetFileName(path) };
+				if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = System.IO.Path.GetFileName(path) } as T;
 			}
 			return null;
 		}
@@ -155,13 +138,4 @@ namespace UnityEngine
 	public sealed class SerializeField : Attribute { }
 
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-	}
 }

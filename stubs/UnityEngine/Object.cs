@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public int GetInstanceID() { return base.GetHashCode(); }
-
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -41,12 +39,6 @@ namespace UnityEngine
 			else DestroyImmediate(obj);
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			if (t <= 0f) { Destroy(obj); return; }
-			EngineHost.delayedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
-		}
-
 		public static void DestroyImmediate(Object obj)
 		{
 			if (IsNull(obj)) return;
@@ -55,40 +47,14 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go == null) return;
-			if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
-			go.dontDestroy = true;
-		}
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in EngineHost.AllObjects)
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
-			return null;
-		}
-
-		public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null, false); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
-
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				return copy;
-			}
+				return (Object)original.MemberwiseClone();
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root;
@@ -98,7 +64,6 @@ namespace UnityEngine
 				root = CloneTree(src, map, pairs);
 				root.name = src.name + "(Clone)";
 				foreach (var p in pairs) CopySerialized(p.Key, p.Value, map);
-				if (parent != null) root.transform.SetParent(parent, instantiateInWorldSpace);
 			}
 			finally { EngineHost.deferDepth--; }
 			EngineHost.Refresh(root);
@@ -109,13 +74,10 @@ namespace UnityEngine
 		{
 			var dst = new GameObject(src.name);
 			dst.activeSelfFlag = src.activeSelfFlag;
-			dst.tag = src.tag;
-			dst.layer = src.layer;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			dst.transform.localPosition = src.transform.localPosition;
 			dst.transform.localScale = src.transform.localScale;
-			dst.transform.localRotation = src.transform.localRotation;
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;

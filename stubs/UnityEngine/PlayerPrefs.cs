@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine classes (Unity is not on this machine): PlayerPrefs, kept in a JSON file as on a device.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -28,9 +27,7 @@ namespace UnityEngine
 			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
 				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
 				{
-					if (p.Value.ValueKind == JsonValueKind.String) values[p.Name] = p.Value.GetString();
-					else if (p.Value.GetRawText().IndexOfAny(new[] { '.', 'E', 'e' }) < 0 && p.Value.TryGetInt32(out int i)) values[p.Name] = i;
-					else values[p.Name] = p.Value.GetSingle();
+					values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : (object)p.Value.GetInt32();
 				}
 		}
 
@@ -38,39 +35,24 @@ namespace UnityEngine
 		{
 			Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(path)));
 			using (FileStream f = File.Create(path))
-			using (var w = new Utf8JsonWriter(f, new JsonWriterOptions { Indented = true }))
+			using (var w = new Utf8JsonWriter(f, new JsonWriterOptions { Indented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
 			{
 				w.WriteStartObject();
 				foreach (var kv in Values)
 				{
 					w.WritePropertyName(kv.Key);
 					if (kv.Value is string s) w.WriteStringValue(s);
-					else if (kv.Value is int i) w.WriteNumberValue(i);
-					else
-					{
-						string r = ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture);
-						w.WriteRawValue(r.Contains(".") || r.Contains("E") ? r : r + ".0");
-					}
+					else w.WriteNumberValue((int)kv.Value);
 				}
 				w.WriteEndObject();
 			}
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key) { Values.Remove(key); }
-
-		public static void DeleteAll() { Values.Clear(); }
-
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-
-		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 
 		public static void SetString(string key, string value) { Values[key] = value; }
 	}
