@@ -63,11 +63,6 @@ namespace UnityEngine
 			if (routine != null) routine.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in routines.ToArray()) if (c.root == routine) c.Stop();
-		}
-
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine c in routines.ToArray()) if (c.methodName == methodName) c.Stop();
