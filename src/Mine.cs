@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// The logged-in player. Zen and Gold raise their change events only when the value changes.
+/// The logged-in player. Setting Zen or Gold raises its change event, so the views showing it
+/// refresh (a currency switch sets the balance it now shows).
 /// </summary>
 public static class Mine
 {
@@ -34,7 +35,6 @@ public static class Mine
 		get { return zen; }
 		set
 		{
-			if (zen == value) return;
 			zen = value;
 			if (OnZenChange != null) OnZenChange();
 		}
@@ -45,7 +45,6 @@ public static class Mine
 		get { return gold; }
 		set
 		{
-			if (gold == value) return;
 			gold = value;
 			if (OnGoldChange != null) OnGoldChange();
 		}
