@@ -122,13 +122,14 @@ namespace GameServer
 			}
 			bool free = sp.Free > 0;
 			if (!free) {
-				sp.BetIndex = (int)p[1];
-				sp.Lines = (int)p[2];
-				sp.Type = Convert.ToInt32(p[3]);
-			}
-			if (sp.BetIndex < 0 || sp.BetIndex >= PayData.betting.Length || sp.Lines < 1 || sp.Lines > 50 || (sp.Type != SlotZen && sp.Type != SlotGold)) {
-				slotError(s, 0, "Mức cược không hợp lệ");
-				return;
+				int betIndex = (int)p[1], lineCount = (int)p[2], money = Convert.ToInt32(p[3]);
+				if (betIndex < 0 || betIndex >= PayData.betting.Length || lineCount < 1 || lineCount > 50 || (money != SlotZen && money != SlotGold)) {
+					slotError(s, 0, "Mức cược không hợp lệ");
+					return;
+				}
+				sp.BetIndex = betIndex;
+				sp.Lines = lineCount;
+				sp.Type = money;
 			}
 			int type = sp.Type, bet = PayData.betting[sp.BetIndex];
 			long cost = free ? 0 : (long)bet * sp.Lines;
@@ -170,8 +171,7 @@ namespace GameServer
 			win += jackpot;
 			slotPay(a, type, win);
 			long phien = ++slotPhien;
-			SlotRecord record = new SlotRecord { Phien = phien, Cost = cost, Win = win, Type = type, Account = a };
-			slotRecords.Add(record);
+			slotRecords.Add(new SlotRecord { Phien = phien, Cost = cost, Win = win, Type = type, Account = a });
 			if (jackpot > 0) slotJackpots.Add(new SlotRecord { Phien = phien, Win = jackpot, Type = type, Account = a });
 
 			int scatterCount = reels.Sum(r => r.Count(x => x == SymScatter));
