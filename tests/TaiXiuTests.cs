@@ -50,6 +50,7 @@ public class TaiXiuTests : IDisposable
 		Assert.Equal(Money(0), View.txTotalMoneyTai.text);
 		Assert.Equal("( 0 )", View.txNumUserXiu.text);
 		Assert.Equal("zen1", View.sprBtTypeMoney.spriteName);
+		Assert.Equal(Money(100000), View.txMoneyInGame.text);
 		Assert.True(View.txCountDownTime.gameObject.activeSelf);
 		Assert.InRange(int.Parse(View.txCountDownTime.text), 55, 60);
 		Assert.True(PanelMiniGame.Instance.Mark.activeSelf);
