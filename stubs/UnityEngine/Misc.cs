@@ -49,13 +49,12 @@ namespace UnityEngine
 		}
 
 		public static string deviceModel { get { return Environment.MachineName; } }
-
 	}
 
 	public static class Screen
 	{
-		public static int width { get; internal set; } = 1280;
-		public static int height { get; internal set; } = 720;
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
 	}
 
 	public class Camera : Behaviour
@@ -102,11 +101,7 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
 	public class TextAsset : Object
 	{
