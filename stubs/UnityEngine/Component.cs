@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine classes (Unity is not on this machine): Component, Behaviour, MonoBehaviour, Transform.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
