@@ -22,27 +22,14 @@ namespace SimpleJSON
 		static readonly JsonSerializerOptions quoting = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		public virtual JSONNode this[string key] { get { return null; } set { } }
-		public virtual JSONNode this[int index] { get { return null; } }
 		public virtual string Value { get { return ""; } }
-		public virtual int Count { get { return 0; } }
 		public virtual JSONClass AsObject { get { return this as JSONClass; } }
-		public virtual JSONArray AsArray { get { return this as JSONArray; } }
 
 		public bool AsBool
 		{
 			get {
 				bool b;
-				return bool.TryParse(Value, out b) ? b : AsLong != 0;
-			}
-		}
-
-		public int AsInt { get { return (int)AsLong; } }
-
-		public long AsLong
-		{
-			get {
-				double d;
-				return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (long)d : 0;
+				return bool.TryParse(Value, out b) && b;
 			}
 		}
 
@@ -128,8 +115,6 @@ namespace SimpleJSON
 			set { items[key] = value; }
 		}
 
-		public override int Count { get { return items.Count; } }
-
 		public override string ToString()
 		{
 			return "{" + string.Join(",", items.Select(p => Quote(p.Key) + ":" + p.Value)) + "}";
@@ -140,17 +125,13 @@ namespace SimpleJSON
 	{
 		internal readonly List<JSONNode> items = new List<JSONNode>();
 
-		public override JSONNode this[int index] { get { return items[index]; } }
-
-		public override int Count { get { return items.Count; } }
-
 		public override string ToString()
 		{
 			return "[" + string.Join(",", items) + "]";
 		}
 	}
 
-	// What a missing key reads as: equal to null; asking it for an object or array puts a new one under that key.
+	// What a missing key reads as: equal to null; asking it for an object puts a new one under that key.
 	public class JSONLazyCreator : JSONNode
 	{
 		readonly JSONNode parent;
@@ -168,15 +149,6 @@ namespace SimpleJSON
 				JSONClass c = new JSONClass();
 				parent[key] = c;
 				return c;
-			}
-		}
-
-		public override JSONArray AsArray
-		{
-			get {
-				JSONArray a = new JSONArray();
-				parent[key] = a;
-				return a;
 			}
 		}
 
