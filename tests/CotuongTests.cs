@@ -97,6 +97,7 @@ public class CotuongTests
 		Tap(board, Piece.squareToLocal(Sq(1, 3)));
 		Assert.False(board.SelectMark.activeSelf);
 
+		Assert.True(World.RunUntil(() => World.Server.Boards.Single(b => b.Seated.Any()).Pieces.ContainsKey(Sq(1, 3))));
 		bot.Send(BoardTests.Move, 1, Sq(7, 2), 2, Sq(4, 2));
 		Assert.True(World.RunUntil(() => board.getPieceAt2(Sq(4, 2)) != null));
 		Assert.Equal("phao_den", board.getPieceAt2(Sq(4, 2)).mObject.GetComponent<UISprite>().spriteName);
