@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -15,25 +14,19 @@ public class NetworkTests
 		return PlayerPrefs.GetInt(NetworkManager.RETRY_RECONNECT_KEY, -1);
 	}
 
-	// NetworkController.Connect is internal to the game's scripts.
-	static void Connect(Action callback)
-	{
-		typeof(NetworkController).GetMethod("Connect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(NetworkController.Instance, new object[] { callback });
-	}
-
 	[Fact]
 	public void N1_ConnectJoinsTheLobbyRoomThenCallsBack()
 	{
 		World.Start();
 		EngineHost.Tick();
 		bool joined = false;
-		Connect(() => joined = true);
+		NetworkController.Instance.Connect(() => joined = true);
 		Assert.True(World.RunUntil(() => joined));
 		Assert.Equal("lobby", PhotonNetwork.room.Name);
 		Assert.Equal(1, PhotonNetwork.room.PlayerCount);
 		Assert.Equal(NetworkManager.MAX_RETRY_RECONNECT, Budget());
 		bool again = false;
-		Connect(() => again = true);
+		NetworkController.Instance.Connect(() => again = true);
 		Assert.True(again);
 		World.Stop();
 	}
