@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
 using GameServer;
 using UnityEngine;
 
 /// <summary>
-/// The host: the server stand-in in-process, the main scene, and the frame loop through the main
-/// flow (connect, log in, lobby, Tài Xỉu, a bet, one round), printing what the screen shows.
+/// The host: the server stand-in in-process (or the one already running), the main scene, and the
+/// frame loop through the main flow (connect, log in, lobby, Tài Xỉu, a bet, one round), printing
+/// what the screen shows.
 /// </summary>
 static class Program
 {
@@ -21,7 +23,14 @@ static class Program
 			return 2;
 		}
 		Server server = new Server(new ServerOptions { TaiXiuBetSeconds = 10 });
-		server.Start();
+		try
+		{
+			server.Start();
+		}
+		catch (SocketException)
+		{
+			Console.WriteLine("Dùng máy chủ đang chạy trên 127.0.0.1:4530");
+		}
 		Scene.Register();
 		EngineHost.LoadScene("Main");
 		try

@@ -148,6 +148,7 @@ public class GameController : MonoBehaviour
 			PanelListBoard.gameObject.SetActive(true);
 			break;
 		case ScreenCode.LIST_MINI_GAMES:
+			PanelGeneral.show();
 			PanelListGame.gameObject.SetActive(true);
 			PanelListGame.showMiniGame();
 			break;

@@ -326,6 +326,7 @@ public class PanelGeneral : MonoBehaviour
         }
         else
         {
+            GameController.onLoadComplete();
             GameController.showToast("Vui lòng chọn game");
         }
         if (!GameController.IsLogin)
@@ -341,6 +342,7 @@ public class PanelGeneral : MonoBehaviour
         }
         else
         {
+            GameController.onLoadComplete();
             GameController.showToast("Vui lòng chọn game");
         }
         if (!GameController.IsLogin)
@@ -497,6 +499,7 @@ public class PanelGeneral : MonoBehaviour
             return;
         }
         GameController.Instance.PanelListMiniInGame.clear();
+        GameController.Instance.PanelListMiniInGame.show();
         GameController.Instance.PanelListMiniInGame.onRunAtion();
     }
 

@@ -28,7 +28,7 @@ public class PanelListGame : MonoBehaviour
 
             GameObject item = Utils.createGO(ResourceControllers.prefabGameItem, ListGameArea, new Vector3(1f, 1f, 1f), position);
             GameItem itemController = item.GetComponent<GameItem>();
-            GameCode game_id = (GameCode)(i + 1);
+            GameCode game_id = game.Id;
 
             EndCallback callback = delegate () { onGameItemClick(game_id); };
             if (!game.Active)

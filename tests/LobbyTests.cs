@@ -48,17 +48,18 @@ public class LobbyTests
 	[Fact]
 	public void G2_GameAndMiniGamePanels()
 	{
-		World.Start();
+		World.Start().Games.Reverse();
 		Assert.True(World.Login("nam", "123"));
 		PanelListGame panel = GameController.Instance.PanelListGame;
 		panel.show();
 		GameItem[] items = panel.ListGameArea.GetComponentsInChildren<GameItem>();
 		Assert.Equal(7, items.Length);
-		UICamera.Click(items[1].gameObject);
+		UICamera.Click(items[0].gameObject);
 		Assert.True(World.RunUntil(() => GameController.CurrentScreen == ScreenCode.LIST_BOARDS));
-		Assert.Equal(GameCode.TIEN_LEN_MIEN_NAM, GameController.CurrentGameId);
+		Assert.Equal(GameCode.CO_TUONG, GameController.CurrentGameId);
 		Utils.cleanAllChilds(panel.ListGameArea);
-		GameController.Instance.setScreen(ScreenCode.LIST_MINI_GAMES);
+		SlotMachine.Instance.onBackClick();
+		Assert.True(Lobby.gameObject.activeSelf);
 		Assert.Equal(new[] { "Tài Xỉu", "Tôm Cua Cá", "Slot" }, panel.ListGameArea.GetComponentsInChildren<GameItem>().Select(item => item.lblName.text));
 		World.Stop();
 	}
@@ -90,6 +91,7 @@ public class LobbyTests
 		Assert.True(World.Login("nam", "123"));
 		Lobby.onPlayZenClick();
 		Assert.Contains("Vui lòng chọn game", World.Screen());
+		Assert.False(GameController.Instance.Loading.activeSelf);
 		GameController.CurrentGameId = GameCode.SAM;
 		Lobby.onPlayGoldClick();
 		Assert.True(World.RunUntil(() => GameController.Instance.CurrentBoard != null));
@@ -201,11 +203,9 @@ public class LobbyTests
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
 		PanelListMiniInGame panel = GameController.Instance.PanelListMiniInGame;
-		panel.show();
-		Assert.Equal(3, panel.ListGameArea.transform.childCount);
 		Lobby.onOpenPnMG();
 		Assert.True(panel.gameObject.activeSelf);
-		Assert.Equal(0, panel.ListGameArea.transform.childCount);
+		Assert.Equal(3, panel.ListGameArea.transform.childCount);
 		Assert.True(panel.Background.GetComponent<TweenScale>().enabled);
 		Lobby.onOpenPnMG();
 		Assert.False(panel.gameObject.activeSelf);
