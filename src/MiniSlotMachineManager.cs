@@ -92,7 +92,7 @@ public class MiniSlotMachineManager : MonoBehaviour
 
 	/// <summary>
 	/// Fills the counters from the values cached on SlotMachine, hides the main game and shows
-	/// every chest closed.
+	/// every chest closed, then asks the server to create the game; its reply sets the chests.
 	/// </summary>
 	public void btShowMiniSlotMachine(){
 		soLanMo = SlotMachine.Instance.solanmoMSM;
@@ -114,6 +114,10 @@ public class MiniSlotMachineManager : MonoBehaviour
             listHom[i].GetComponent<Box>().sprEffect.gameObject.SetActive(false);
             listHom[i].GetComponent<Box>().sprValueThuong.gameObject.SetActive(false);
         }
+		MiniGameManager.SendMessage(new Dictionary<byte, object>{
+			{ (byte)102, SlotMachine.Instance.Code },
+			{ (byte)103, MiniSlotMachineTag.M_CREATE_MINI_SLOT_MACHINE }
+		});
 	}
 
 	/// <summary>

@@ -416,7 +416,9 @@ public class SlotMachine : MonoBehaviour, IGame
                 restartStatus();
                 reset();//update hệ số chọn auto về 1
                 onJoinSlotMachine(operationResponse);
+                gameObject.transform.localPosition = Vector3.zero;
                 gameObject.transform.localScale = Vector3.one;
+                cameraEffectLine.gameObject.SetActive(true);
 
                 MiniGameManager.Instance.MiniGameObject.GetComponent<PanelMiniGame>().showBoard((GameCode)Code);
                 tutorial.StartTutorial();

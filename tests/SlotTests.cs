@@ -297,10 +297,15 @@ public class SlotTests : IDisposable
 		Assert.True(Chests.gameObject.activeSelf);
 		Assert.False(Slot.objGameMain.activeSelf);
 		Assert.Equal("Số lần mở : 3", Chests.txSolanMoHom.text);
-		MiniGameManager.SendMessage(new Dictionary<byte, object> { { 102, Slot.Code }, { 103, MiniSlotMachineTag.M_CREATE_MINI_SLOT_MACHINE } });
-		Assert.True(World.RunUntil(() => Chests.PhienId.text == "1" && Chests.txTongNhanThuong.text == "0"));
 		Assert.All(Chests.listSprHom, s => Assert.Equal("homdong", s.spriteName));
-		for (int i = 0; Chests.soLanMo > 0; i++)
+		Click(Chests.listHom[0]);
+		Assert.True(World.RunUntil(() => Chests.statusBox[0]));
+		string left = Chests.txSolanMoHom.text;
+		// Shown again, the chests are as the server's create reply has them.
+		Chests.btShowMiniSlotMachine();
+		Assert.True(World.RunUntil(() => Chests.statusBox[0] && Chests.txSolanMoHom.text == left));
+		Assert.Equal("hommo", Chests.listSprHom[0].spriteName);
+		for (int i = 1; Chests.soLanMo > 0; i++)
 		{
 			int opens = Chests.soLanMo;
 			Click(Chests.listHom[i]);
@@ -317,7 +322,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S9_ClosingDuringAutoMovesThePanelAwayAndSpinsGoOn()
+	public void S9_ClosingDuringAutoMovesThePanelAwaySpinsGoOnAndAJoinBringsItBack()
 	{
 		Join();
 		Click(Slot.btSelectAutos[0]);
@@ -328,7 +333,10 @@ public class SlotTests : IDisposable
 		Assert.False(Slot.cameraEffectLine.gameObject.activeSelf);
 		Assert.False(PanelMiniGame.Instance.Mark.activeSelf);
 		Assert.True(Wait(() => Slot.phienId == 3 && Slot.isRolling && !SlotMachine.locked));
-		Click(Slot.btSpin);
+		MiniGameManager.JoinGameRequest(GameCode.SLOT_MACHINE);
+		Assert.True(World.RunUntil(() => Slot.transform.localPosition.Equals(Vector3.zero)));
+		Assert.True(Slot.cameraEffectLine.gameObject.activeSelf);
+		Assert.False(Slot.isAuto);
 		Slot.btCloseSlotMachine();
 		Assert.False(Slot.gameObject.activeSelf);
 		Assert.False(Slot.isRolling);
