@@ -30,6 +30,7 @@ public class InfoSlotMachine : MonoBehaviour
 	public void showInfo(){
 		this.gameObject.SetActive(true);
 		SlotMachine.Instance.cameraEffectLine.gameObject.SetActive(false);
+		curentIndex = 0;
 		for (int i = 0; i < listPage.Count; i++) {
 			if(i == 0){
 				listPage[i].SetActive(true);

@@ -272,14 +272,12 @@ public class MiniSlotMachineManager : MonoBehaviour
 		txSoLanNhanTong.text = "Nhân tổng thưởng : "+NhanGiaiThuong.ToString();
 		if (success) {
 
-            for (int i = 0; i < listSprHom.Length; i++)
+            for (int i = 0; i < ListPosBoxActive.Length; i++)
             {
-				// This loop runs to listSprHom.Length, so ListPosBoxActive must be at least that
-				// long.
 				listHom[ListPosBoxActive[i]].enabled = true;
                 listSprHom[ListPosBoxActive[i]].spriteName = sprCloseBox;
 				statusBox[ListPosBoxActive[i]] = false;
-                listHom[i].GetComponent<Box>().sprValueThuong.gameObject.SetActive(false);
+                listHom[ListPosBoxActive[i]].GetComponent<Box>().sprValueThuong.gameObject.SetActive(false);
             }
 		}else{
 			

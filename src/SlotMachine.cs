@@ -1310,12 +1310,12 @@ public class SlotMachine : MonoBehaviour, IGame
     }
 
     /// <summary>
-    /// Unlocks sending so the player can retry after the error toast. isRolling is not cleared
-    /// here.
+    /// Unlocks sending and clears isRolling so the player can retry after the error toast.
     /// </summary>
     protected virtual void ErrorResponseHandler(OperationResponse operationResponse)
     {
         locked = false;
+        isRolling = false;
         string toast = (string)operationResponse[(byte)1];
         GameController.showToast(toast);
     }

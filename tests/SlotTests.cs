@@ -221,6 +221,7 @@ public class SlotTests : IDisposable
 		Slot.RollRequest();
 		Assert.True(World.RunUntil(() => Toast == "Bạn còn lượt mở rương thưởng"));
 		Assert.False(SlotMachine.locked);
+		Assert.False(Slot.isRolling);
 	}
 
 	[Fact]
@@ -284,6 +285,11 @@ public class SlotTests : IDisposable
 		info.GotoMainGame();
 		Assert.False(info.gameObject.activeSelf);
 		Assert.True(Slot.cameraEffectLine.gameObject.activeSelf);
+		// Reopened, the arrows start again from page 0.
+		info.showInfo();
+		info.btRight();
+		EngineHost.Run(0.6f);
+		Assert.Equal(0f, info.listPage[1].transform.localPosition.x);
 	}
 
 	[Fact]
@@ -298,6 +304,9 @@ public class SlotTests : IDisposable
 		Assert.False(Slot.objGameMain.activeSelf);
 		Assert.Equal("Số lần mở : 3", Chests.txSolanMoHom.text);
 		Assert.All(Chests.listSprHom, s => Assert.Equal("homdong", s.spriteName));
+		// A create reply that lists no chest to reset.
+		Chests.createMiniSlotMachine(new ExitGames.Client.Photon.OperationResponse { Parameters = new Dictionary<byte, object> {
+			{ 1, true }, { 2, Chests.phienId }, { 3, Chests.soLanMo }, { 4, Chests.tongThuong }, { 5, (long)Chests.NhanGiaiThuong }, { 6, new int[0] }, { 7, new int[0] } } });
 		Click(Chests.listHom[0]);
 		Assert.True(World.RunUntil(() => Chests.statusBox[0]));
 		string left = Chests.txSolanMoHom.text;
