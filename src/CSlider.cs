@@ -6,7 +6,7 @@ public class CSlider : MonoBehaviour
 
     public UISlider Slider;
 
-    [HideInInspector]
+    [field: HideInInspector]
     public long Value { get; set; }
 
     private long Min { get; set; }

@@ -132,5 +132,6 @@ namespace UnityEngine
 
 	public sealed class SerializeField : Attribute { }
 
+	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 }
