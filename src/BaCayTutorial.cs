@@ -114,7 +114,7 @@ public class BaCayTutorial : MonoBehaviour
     {
         if (Tutorial.CanPlayTutorial(GameCode.BA_CAY))
         {
-            StartCoroutine(RunningInviteTutorial(ListPlayers));
+            routine = StartCoroutine(RunningInviteTutorial(ListPlayers));
         }
     }
 

@@ -571,6 +571,7 @@ public class BaseBoardController : MonoBehaviour
 		for (int i = 0; i < ListPlayerIds.Count; i++)
 		{
 			BasePlayerController playerByIndex = getPlayerByIndex(i);
+			playerByIndex.Ready = false;
 			playerByIndex.onReady(false);
 		}
 		if (Mine.Status != PlayerStatus.VIEWING && GameId != GameCode.POKER)

@@ -34,7 +34,7 @@ public class EditLines : MonoBehaviour
 		int curentLine = 0;
         if (inPutLine.value != string.Empty)
         {
-			curentLine = int.Parse(inPutLine.value);
+			int.TryParse(inPutLine.value, out curentLine);
 			if (curentLine > max)
             {
                 inPutLine.value = max.ToString();
