@@ -73,7 +73,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B1_SnapshotSeatsTheOwnPlayerFirstWithOwnerBetAndJackpot()
+	public void SnapshotSeatsTheOwnPlayerFirstWithOwnerBetAndJackpot()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
 		Assert.Equal(Mine.Id, Slot(0).Id);
@@ -100,7 +100,7 @@ public class BoardTests
 	static void Run(float seconds) { EngineHost.Run(seconds); }
 
 	[Fact]
-	public void B2_AnotherPlayerFillsASeatThenLeavesItEmpty()
+	public void AnotherPlayerFillsASeatThenLeavesItEmpty()
 	{
 		Open(GameCode.BA_CAY, null);
 		using Bot bot = new Bot("binh", GameCode.BA_CAY);
@@ -114,7 +114,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B3_ReadyClickShowsTheReadyMark()
+	public void ReadyClickShowsTheReadyMark()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
 		UICamera.Click(General.btnReady);
@@ -126,7 +126,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B4_NewOwnerAloneMarkedWithTheIconScaling()
+	public void NewOwnerAloneMarkedWithTheIconScaling()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
 		Assert.False(Mine.IsBoardOwner);
@@ -139,7 +139,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B5_StartOnceAllAreReadyClearsMarksAndHidesPopups()
+	public void StartOnceAllAreReadyClearsMarksAndHidesPopups()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { BoardRoundSeconds = 60 }, "binh")[0];
 		GameController.Instance.PopupInviteToPlay.gameObject.SetActive(true);
@@ -159,7 +159,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B6_EachGameEndsItsRoundWithSettledBalancesBackToFinished()
+	public void EachGameEndsItsRoundWithSettledBalancesBackToFinished()
 	{
 		foreach (GameCode game in new[] { GameCode.BA_CAY, GameCode.TIEN_LEN_MIEN_NAM, GameCode.PHOM, GameCode.SAM, GameCode.XOC_DIA, GameCode.POKER, GameCode.CO_TUONG })
 		{
@@ -190,7 +190,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B7_LeavingDuringARoundIsQueuedThenWithdrawn()
+	public void LeavingDuringARoundIsQueuedThenWithdrawn()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, new ServerOptions { BoardRoundSeconds = 60 }, "binh")[0];
 		BaCayBoardController baCay = (BaCayBoardController)Board;
@@ -212,7 +212,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B8_OwnerChangesTheBetAndEveryoneMustReadyAgain()
+	public void OwnerChangesTheBetAndEveryoneMustReadyAgain()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
 		UICamera.Click(General.btnReady);
@@ -227,7 +227,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B9_ChatShowsInTheSendersBubbleForAWhile()
+	public void ChatShowsInTheSendersBubbleForAWhile()
 	{
 		using Bot bot = Open(GameCode.BA_CAY, null, "binh")[0];
 		bot.Send(Chat, 1, "xin chào");
@@ -286,7 +286,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B11_CardValuesDecodePerGame()
+	public void CardValuesDecodePerGame()
 	{
 		Func<GameCode, int, string> card = (game, value) => { CCard c = new CCard(game, value, 0); return c.Rank + " " + c.Suit; };
 		Assert.Equal("ACE DIAMOND", card(GameCode.BA_CAY, 100));
@@ -305,7 +305,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B10_InviteHintThenStepsFollowTheRoundThenCancelMarksTheGameSeen()
+	public void InviteHintThenStepsFollowTheRoundThenCancelMarksTheGameSeen()
 	{
 		Engine();
 		Mine.Id = 7;
@@ -335,7 +335,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B12_ChipsFallShowTheValueThenFlyToTheWinner()
+	public void ChipsFallShowTheValueThenFlyToTheWinner()
 	{
 		Engine();
 		Scene.Make<SoundController>(null);
@@ -363,7 +363,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B13_SliderRoundsMapsIntoRangeAcceptsAndCloses()
+	public void SliderRoundsMapsIntoRangeAcceptsAndCloses()
 	{
 		Engine();
 		CSlider slider = Scene.Make<CSlider>(null);
@@ -387,7 +387,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void B14_ButtonLookFollowsEnable()
+	public void ButtonLookFollowsEnable()
 	{
 		Engine();
 		GameObject go = new GameObject("Button");

@@ -25,7 +25,7 @@ public class CotuongTests
 	}
 
 	[Fact]
-	public void X2_BishopStepsDiagonallyInItsPalaceAndCanonSlidesOnEmptyLines()
+	public void BishopStepsDiagonallyInItsPalaceAndCanonSlidesOnEmptyLines()
 	{
 		CotuongBoardController board = Board();
 		Piece centre = Put(board, CtConst.COLOR_RED, false, 4, 8);
@@ -74,7 +74,7 @@ public class CotuongTests
 	}
 
 	[Fact]
-	public void X1_TapsSelectAnOwnPieceAndMoveItAndTheOthersMovesArrive()
+	public void TapsSelectAnOwnPieceAndMoveItAndTheOthersMovesArrive()
 	{
 		BoardTests.Open(GameCode.CO_TUONG, null);
 		using BoardTests.Bot bot = new BoardTests.Bot("binh", GameCode.CO_TUONG);

@@ -5,7 +5,7 @@ using Xunit;
 public class DataTests
 {
 	[Fact]
-	public void M1_NotificationCopyIsIndependentAndOnlyTheFirstIamOnlyOneStays()
+	public void NotificationCopyIsIndependentAndOnlyTheFirstIamOnlyOneStays()
 	{
 		NotificationMessage first = new NotificationMessage { Message = "Bảo trì", Type = NotificationMessage.MessageType.SCHEDULE, DisplayTime = new DateTime(2026, 12, 14), RepeatTimes = 3 };
 		NotificationMessage copy = new NotificationMessage(first);

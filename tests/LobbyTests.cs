@@ -15,7 +15,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G1_BalanceChangesShowFormatted()
+	public void BalanceChangesShowFormatted()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -27,7 +27,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G2_GameListBySortAndItsClicks()
+	public void GameListBySortAndItsClicks()
 	{
 		World.Start().Games[2].Active = false;
 		Assert.True(World.Login("nam", "123"));
@@ -46,7 +46,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G2_GameAndMiniGamePanels()
+	public void GameAndMiniGamePanels()
 	{
 		World.Start().Games.Reverse();
 		Assert.True(World.Login("nam", "123"));
@@ -65,7 +65,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G3_BoardListThenABoardOpens()
+	public void BoardListThenABoardOpens()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -85,7 +85,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G4_QuickPlayNeedsAChosenGame()
+	public void QuickPlayNeedsAChosenGame()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -101,7 +101,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G4_QuickPlayBeforeLoginIsReplayedAfterLogin()
+	public void QuickPlayBeforeLoginIsReplayedAfterLogin()
 	{
 		World.Start();
 		Assert.True(World.RunUntil(() => PhotonNetwork.room != null));
@@ -117,7 +117,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G5_BackGoesUpThenLogsOutOrQuits()
+	public void BackGoesUpThenLogsOutOrQuits()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -140,7 +140,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G6_ShopFollowsTheVersionConfig()
+	public void ShopFollowsTheVersionConfig()
 	{
 		World.Start().Options.NapThe = false;
 		Assert.True(World.Login("nam", "123"));
@@ -159,7 +159,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G7_PopupsNewsAndToasts()
+	public void PopupsNewsAndToasts()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -180,7 +180,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G8_MailMarkAndBonusLight()
+	public void MailMarkAndBonusLight()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -198,7 +198,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void G9_MiniGamesPanelInABoard()
+	public void MiniGamesPanelInABoard()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));

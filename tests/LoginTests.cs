@@ -5,7 +5,7 @@ using Xunit;
 public class LoginTests
 {
 	[Fact]
-	public void L1_LoginScreenShowsSavedCredentialsAndHotline()
+	public void LoginScreenShowsSavedCredentialsAndHotline()
 	{
 		World.Start();
 		PlayerPrefs.SetString("Username", "nam");
@@ -22,7 +22,7 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void L2_LoginShowsLobbyWithBalancesAndGames()
+	public void LoginShowsLobbyWithBalancesAndGames()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -40,7 +40,7 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void L2_WrongPasswordIsRefusedOnTheLoginScreen()
+	public void WrongPasswordIsRefusedOnTheLoginScreen()
 	{
 		World.Start().Accounts["nam"] = new Account { Id = 7, Name = "nam", Password = "123" };
 		Assert.False(World.Login("nam", "124"));
@@ -51,7 +51,7 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void L2_EmptyNameIsRefused()
+	public void EmptyNameIsRefused()
 	{
 		World.Start();
 		Assert.False(World.Login("  ", ""));
@@ -61,7 +61,7 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void L3_RegisterCancelAndHotline()
+	public void RegisterCancelAndHotline()
 	{
 		World.Start();
 		EngineHost.Tick();
@@ -78,7 +78,7 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void L4_SdkErrorThenSdkLogin()
+	public void SdkErrorThenSdkLogin()
 	{
 		World.Start();
 		Assert.True(World.RunUntil(() => PhotonNetwork.room != null));

@@ -15,7 +15,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N1_ConnectJoinsTheLobbyRoomThenCallsBack()
+	public void ConnectJoinsTheLobbyRoomThenCallsBack()
 	{
 		World.Start();
 		EngineHost.Tick();
@@ -32,7 +32,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N2_SendMessageReachesTheServerUnderKey100()
+	public void SendMessageReachesTheServerUnderKey100()
 	{
 		Server server = World.Start();
 		Dictionary<byte, object> received = null;
@@ -53,7 +53,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N3_MiniGameReplyReachesTheGameOfItsCode()
+	public void MiniGameReplyReachesTheGameOfItsCode()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -66,7 +66,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N4_ServerGoneRetriesThenShowsTheCause()
+	public void ServerGoneRetriesThenShowsTheCause()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -82,7 +82,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N4_NoServerAtStartGoesTheSameWay()
+	public void NoServerAtStartGoesTheSameWay()
 	{
 		World.Start(null, false);
 		Assert.True(World.RunUntil(() => GameController.Instance.PopupConfirm2.gameObject.activeSelf, 60));
@@ -91,7 +91,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N4_LoggedInElsewhereAsksThenReloads()
+	public void LoggedInElsewhereAsksThenReloads()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));
@@ -112,7 +112,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void N5_ReconnectPromptLogsInAgainOrQuits()
+	public void ReconnectPromptLogsInAgainOrQuits()
 	{
 		World.Start();
 		Assert.True(World.Login("nam", "123"));

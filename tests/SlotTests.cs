@@ -61,7 +61,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S1_JoinShowsCurrencyPoolBalanceAndTheServersLines()
+	public void JoinShowsCurrencyPoolBalanceAndTheServersLines()
 	{
 		Join();
 		MiniGameManager.JoinGameRequest(GameCode.TAI_XIU);
@@ -87,7 +87,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S2_LinesAndBetChangeTheTotalsAndAreRefusedWhileSpinning()
+	public void LinesAndBetChangeTheTotalsAndAreRefusedWhileSpinning()
 	{
 		Join();
 		Click(Slot.btPlusLine);
@@ -117,7 +117,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S3_SpinTurnsTheReelsStopsOnTheServersSymbolsAndPays()
+	public void SpinTurnsTheReelsStopsOnTheServersSymbolsAndPays()
 	{
 		Join(seed: 6);
 		Click(Slot.btSpin);
@@ -147,7 +147,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S3_SpinWithTooLittleMoneyIsRefusedWithoutARequest()
+	public void SpinWithTooLittleMoneyIsRefusedWithoutARequest()
 	{
 		Join();
 		Click(Slot.btMaxBet);
@@ -161,7 +161,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S4_AutoRepeatsSpinsAndRollAgainStopsIt()
+	public void AutoRepeatsSpinsAndRollAgainStopsIt()
 	{
 		Join();
 		Click(Slot.btSelectAutos[0]);
@@ -200,7 +200,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S5_PoolUpdatesCurrencySwitchErrorsAndServerMessages()
+	public void PoolUpdatesCurrencySwitchErrorsAndServerMessages()
 	{
 		Join(jackpotSeed: 500);
 		using (TcpClient other = OtherPlayerSpins())
@@ -225,7 +225,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S5_TheServerRefusesASpinItsBalanceCannotPay()
+	public void TheServerRefusesASpinItsBalanceCannotPay()
 	{
 		Join();
 		Me.Zen = 400;
@@ -237,7 +237,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S6_HistoryRankingAndJackpotWinnersComeFromTheirButtons()
+	public void HistoryRankingAndJackpotWinnersComeFromTheirButtons()
 	{
 		Join(seed: 6);
 		Spin();
@@ -265,7 +265,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S7_InfoPagesSlideAndWrapAndGoBack()
+	public void InfoPagesSlideAndWrapAndGoBack()
 	{
 		Join();
 		InfoSlotMachine info = Slot.GetComponentInChildren<InfoSlotMachine>(true);
@@ -293,7 +293,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S8_ABonusSpinOpensTheChestGameAndItsLastOpenPays()
+	public void ABonusSpinOpensTheChestGameAndItsLastOpenPays()
 	{
 		Join();
 		Slot.SelectBonus1();
@@ -331,7 +331,7 @@ public class SlotTests : IDisposable
 	}
 
 	[Fact]
-	public void S9_ClosingDuringAutoMovesThePanelAwaySpinsGoOnAndAJoinBringsItBack()
+	public void ClosingDuringAutoMovesThePanelAwaySpinsGoOnAndAJoinBringsItBack()
 	{
 		Join();
 		Click(Slot.btSelectAutos[0]);

@@ -43,7 +43,7 @@ public class TaiXiuTests : IDisposable
 	}
 
 	[Fact]
-	public void T1_JoinShowsTheSessionPotsAndBetCountdown()
+	public void JoinShowsTheSessionPotsAndBetCountdown()
 	{
 		Join();
 		Assert.Equal(Localization.Get("phien_") + "1", View.txPhien.text);
@@ -58,7 +58,7 @@ public class TaiXiuTests : IDisposable
 	}
 
 	[Fact]
-	public void T2_BetUnderMinimumOrOverBalanceIsRefusedElseConfirmed()
+	public void BetUnderMinimumOrOverBalanceIsRefusedElseConfirmed()
 	{
 		Join();
 		Bet("Tai", 500);
@@ -75,7 +75,7 @@ public class TaiXiuTests : IDisposable
 	}
 
 	[Fact]
-	public void T3_RoundRefundsTheLargerSideRollsPaysAndSettles()
+	public void RoundRefundsTheLargerSideRollsPaysAndSettles()
 	{
 		Join(betSeconds: 1);
 		Bet("Tai", 1000);
@@ -97,7 +97,7 @@ public class TaiXiuTests : IDisposable
 	}
 
 	[Fact]
-	public void T4_CurrencySwitchShowsTheGoldPotsBetsBalanceAndIcon()
+	public void CurrencySwitchShowsTheGoldPotsBetsBalanceAndIcon()
 	{
 		Join();
 		Board.betTaiXiuRequest(TypeMoney.Gold, 10, BetType.XIU);
@@ -112,7 +112,7 @@ public class TaiXiuTests : IDisposable
 	}
 
 	[Fact]
-	public void T5_OwnBetsSessionListDetailStripHistoryAndRanking()
+	public void OwnBetsSessionListDetailStripHistoryAndRanking()
 	{
 		Join(betSeconds: 2);
 		Bet("Tai", 1000);
@@ -149,7 +149,7 @@ public class TaiXiuTests : IDisposable
 	}
 
 	[Fact]
-	public void T6_CloseResetsAndHidesTheBoardAndTheMark()
+	public void CloseResetsAndHidesTheBoardAndTheMark()
 	{
 		Join();
 		Bet("Tai", 2000);

@@ -64,7 +64,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C1_JoinShowsTheBoardBalancesChipsAndOpensBetting()
+	public void JoinShowsTheBoardBalancesChipsAndOpensBetting()
 	{
 		Join();
 		Assert.Equal("1", Tcc.lbTurn.text);
@@ -82,7 +82,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C2_ChipBoardAndCurrencyAreChosenUntilBettingCloses()
+	public void ChipBoardAndCurrencyAreChosenUntilBettingCloses()
 	{
 		Join(bet: 2);
 		Click(Tcc.rbAmountBet.GameObjects[2]);
@@ -104,7 +104,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C3_CellClicksStakePendingConfirmSendsThemNothingStakedOrTimeOutToasts()
+	public void CellClicksStakePendingConfirmSendsThemNothingStakedOrTimeOutToasts()
 	{
 		Join(bet: 2);
 		Confirm();
@@ -124,7 +124,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C4_ClearRebetAndX2ReplayLastRoundOncePerRound()
+	public void ClearRebetAndX2ReplayLastRoundOncePerRound()
 	{
 		Join(bet: 1.5);
 		Stake(0, 3);
@@ -147,7 +147,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C5_RoundClosesWithLuckyCellRevealsDicePaysAndStartsAgain()
+	public void RoundClosesWithLuckyCellRevealsDicePaysAndStartsAgain()
 	{
 		Join(bet: 1, lucky: 1);
 		Stake(0, 1, 2, 3, 4, 5);
@@ -183,7 +183,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C6_RankingAndHistoryTabsListTheRound()
+	public void RankingAndHistoryTabsListTheRound()
 	{
 		Join(bet: 0.5);
 		Stake(0, 1, 2, 3, 4, 5);
@@ -204,7 +204,7 @@ public class TccTests : IDisposable
 	}
 
 	[Fact]
-	public void C7_TutorialOnFirstVisitHelpShownAndClosedBackLeaves()
+	public void TutorialOnFirstVisitHelpShownAndClosedBackLeaves()
 	{
 		Join();
 		Assert.True(Tcc.TutorialGame.gameObject.activeSelf && Tcc.TutorialGame.Steps[0].activeSelf);
