@@ -102,27 +102,27 @@ public class TccBoardController : MonoBehaviour, IGame
 	/// </summary>
 	private void init()
 	{
-		Code = 11;
+		Code = TccConst.GAME_CODE;
 		if (TimeCount > 0)
 		{
 			startCount(TimeCount);
 		}
-		foreach (GameObject obj in rbAmountBet.GameObjects)
+		foreach (GameObject chip in rbAmountBet.GameObjects)
 		{
-			UIButton btn = obj.GetComponent<UIButton>();
+			UIButton btn = chip.GetComponent<UIButton>();
 			// The button's GameObject name must parse as an int. It is used as the index into the
 			// TccConst amount arrays.
-			int index = int.Parse(obj.name);
+			int index = int.Parse(chip.name);
 			EventDelegate.Set(btn.onClick, delegate
 			{
 				onClickValueAmount(index);
 			});
 		}
-		foreach (GameObject obj2 in rbBoards.GameObjects)
+		foreach (GameObject board in rbBoards.GameObjects)
 		{
-			UIButton btn2 = obj2.GetComponent<UIButton>();
-			int id = int.Parse(obj2.name);
-			EventDelegate.Set(btn2.onClick, delegate
+			UIButton btn = board.GetComponent<UIButton>();
+			int id = int.Parse(board.name);
+			EventDelegate.Set(btn.onClick, delegate
 			{
 				onClickChooseBoard(id);
 			});
@@ -258,10 +258,10 @@ public class TccBoardController : MonoBehaviour, IGame
 			init();
 			GameController.onLoadComplete();
 			{
-				int timer = (int)operationResponse[20];
+				int phase = (int)operationResponse[20];
 				BoardNumber = (int)operationResponse[27];
 				MoneyType = (TypeMoney)(int)operationResponse[21];
-				long[] array = (long[])operationResponse[25];
+				long[] totalBets = (long[])operationResponse[25];
 				player.BalanceZen = (long)operationResponse[22];
 				player.BalanceGold = (long)operationResponse[36];
 				long[] user_bet = (long[])operationResponse[26];
@@ -272,49 +272,49 @@ public class TccBoardController : MonoBehaviour, IGame
 					Cells[k].init();
 					Cells[k].setUser(player);
 				}
-				updateData(player.BalanceZen, player.BalanceGold, user_bet, array, turn, shake_histories);
-				loadTimeColor(timer);
+				updateData(player.BalanceZen, player.BalanceGold, user_bet, totalBets, turn, shake_histories);
+				loadTimeColor(phase);
 				loadDataCell(null, user_bet);
 				// Joining while in the reveal phase: the dice come from the last history entry,
 				// written as "a/b/c". A part that fails to parse becomes 0. This assumes
 				// shake_histories is not empty.
-				if (timer == 6)
+				if (phase == 6)
 				{
-					int num6;
-					int[] array2 = (from s in shake_histories.Last().Split('/')
-						select (int.TryParse(s, out num6) ? num6 : 0)).ToArray();
+					int parsed;
+					int[] dice = (from s in shake_histories.Last().Split('/')
+						select (int.TryParse(s, out parsed) ? parsed : 0)).ToArray();
 					setAllButton(true);
-					foreach (TccCell cell4 in Cells)
+					foreach (TccCell cell in Cells)
 					{
-						cell4.resetUserBet();
-						cell4.IsClick = false;
+						cell.resetUserBet();
+						cell.IsClick = false;
 					}
 					BowlDisk.gameObject.SetActive(true);
-					BowlDisk.showDices(array2);
+					BowlDisk.showDices(dice);
 					BowlDisk.doOpenBowl();
 				}
-				else if (timer == 5)
+				else if (phase == 5)
 				{
 					setAllButton(true);
-					foreach (TccCell cell5 in Cells)
+					foreach (TccCell cell in Cells)
 					{
-						cell5.resetUserBet();
-						cell5.IsClick = false;
+						cell.resetUserBet();
+						cell.IsClick = false;
 					}
 				}
 			}
 			break;
 		case 10:
 		{
-			long[] listTotalBet2 = (long[])operationResponse[25];
-			int id3 = (int)operationResponse[27];
-			TypeMoney moneyType2 = (TypeMoney)(int)operationResponse[21];
+			long[] totalBets = (long[])operationResponse[25];
+			int board = (int)operationResponse[27];
+			TypeMoney moneyType = (TypeMoney)(int)operationResponse[21];
 			// Totals for other boards are ignored. Only the board being shown is refreshed.
-			if (BoardNumber == id3)
+			if (BoardNumber == board)
 			{
-				for (int num2 = 0; num2 < Cells.Count; num2++)
+				for (int i = 0; i < Cells.Count; i++)
 				{
-					Cells[num2].updateTotalBet(listTotalBet2[num2]);
+					Cells[i].updateTotalBet(totalBets[i]);
 				}
 			}
 			break;
@@ -352,11 +352,11 @@ public class TccBoardController : MonoBehaviour, IGame
 		// here, never on click.
 		case 4:
 		{
-			long[] listTotalBet3 = (long[])operationResponse[25];
+			long[] totalBets = (long[])operationResponse[25];
 			BoardNumber = (int)operationResponse[27];
 			MoneyType = (TypeMoney)(int)operationResponse[21];
 			long[] listUserBet = (long[])operationResponse[26];
-			loadDataCell(listTotalBet3, listUserBet);
+			loadDataCell(totalBets, listUserBet);
 			loadHlChooseBoard();
 			loadChooseValueIcon();
 			loadMoneyIcon();
@@ -370,10 +370,10 @@ public class TccBoardController : MonoBehaviour, IGame
 		{
 			setAllButton(false);
 			CanChangeSetting = true;
-			foreach (TccCell cell3 in Cells)
+			foreach (TccCell cell in Cells)
 			{
-				cell3.resetUserBet();
-				cell3.IsClick = true;
+				cell.resetUserBet();
+				cell.IsClick = true;
 			}
 			if (CurrentMoneyZen != 0L)
 			{
@@ -392,11 +392,11 @@ public class TccBoardController : MonoBehaviour, IGame
 			Utils.PopulateOneDimension<bool>(true, CanX2Rebet[TypeMoney.Zen], 0);
 			Utils.PopulateOneDimension<bool>(true, CanX2Rebet[TypeMoney.Gold], 0);
 			setAllButton(false);
-			int turn3 = (int)operationResponse[34];
-			lbTurn.text = turn3.ToString();
+			int turn = (int)operationResponse[34];
+			lbTurn.text = turn.ToString();
 			sprLucky.gameObject.SetActive(false);
-			string[] shake_histories3 = (string[])operationResponse[24];
-			loadShakeHistory(shake_histories3);
+			string[] shakeHistories = (string[])operationResponse[24];
+			loadShakeHistory(shakeHistories);
 			BowlDisk.doCloseBowl();
 			break;
 		}
@@ -406,24 +406,24 @@ public class TccBoardController : MonoBehaviour, IGame
 		{
 			setAllButton(true);
 			CanChangeSetting = false;
-			foreach (TccCell cell2 in Cells)
+			foreach (TccCell cell in Cells)
 			{
-				cell2.IsClick = false;
+				cell.IsClick = false;
 			}
 			loadTimeColor(5);
 			setAllButton(true);
-			foreach (TccCell cell6 in Cells)
+			foreach (TccCell cell in Cells)
 			{
-				cell6.resetUserBet();
-				cell6.IsClick = false;
+				cell.resetUserBet();
+				cell.IsClick = false;
 			}
-			long[] listTotalBet = (long[])operationResponse[25];
-			int id = (int)operationResponse[27];
-			if (BoardNumber == id)
+			long[] totalBets = (long[])operationResponse[25];
+			int board = (int)operationResponse[27];
+			if (BoardNumber == board)
 			{
 				for (int j = 0; j < Cells.Count; j++)
 				{
-					Cells[j].updateTotalBet(listTotalBet[j]);
+					Cells[j].updateTotalBet(totalBets[j]);
 				}
 			}
 			LuckyNumber = (int[])operationResponse[33];
@@ -482,9 +482,9 @@ public class TccBoardController : MonoBehaviour, IGame
 			// then current is cleared. The copy must come before the clear.
 			for (int i = 0; i < ListValuesCurrent[TypeMoney.Zen].Length; i++)
 			{
-				for (int num = 0; num < ListValuesCurrent[TypeMoney.Zen][i].Length; num++)
+				for (int j = 0; j < ListValuesCurrent[TypeMoney.Zen][i].Length; j++)
 				{
-					ListValuesPre[TypeMoney.Zen][i][num] = ListValuesCurrent[TypeMoney.Zen][i][num];
+					ListValuesPre[TypeMoney.Zen][i][j] = ListValuesCurrent[TypeMoney.Zen][i][j];
 				}
 			}
 			for (int l = 0; l < ListValuesCurrent[TypeMoney.Gold].Length; l++)
@@ -499,15 +499,15 @@ public class TccBoardController : MonoBehaviour, IGame
 			break;
 		case 8:
 		{
-			object[][] ranking3 = (object[][])operationResponse[2];
-			Ranking.show(ranking3);
+			object[][] ranking = (object[][])operationResponse[2];
+			Ranking.show(ranking);
 			GameController.onLoadComplete();
 			break;
 		}
 		case 9:
 		{
-			object[][] ranking2 = (object[][])operationResponse[2];
-			History.show(ranking2);
+			object[][] history = (object[][])operationResponse[2];
+			History.show(history);
 			GameController.onLoadComplete();
 			break;
 		}
@@ -560,8 +560,7 @@ public class TccBoardController : MonoBehaviour, IGame
 			dictionary[103] = 4;
 			dictionary[27] = numberBoard;
 			dictionary[21] = MoneyType;
-			Dictionary<byte, object> parameters = dictionary;
-			MiniGameManager.SendMessage(parameters);
+			MiniGameManager.SendMessage(dictionary);
 		}
 	}
 
@@ -576,15 +575,13 @@ public class TccBoardController : MonoBehaviour, IGame
 			GameController.showToast(Localization.Get("end_time_to_change"));
 			return;
 		}
-		TypeMoney type = MoneyType;
-		type = ((MoneyType != TypeMoney.Zen) ? TypeMoney.Zen : TypeMoney.Gold);
+		TypeMoney type = (MoneyType != TypeMoney.Zen) ? TypeMoney.Zen : TypeMoney.Gold;
 		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 		dictionary[102] = Code;
 		dictionary[103] = 4;
 		dictionary[27] = BoardNumber;
 		dictionary[21] = type;
-		Dictionary<byte, object> parameters = dictionary;
-		MiniGameManager.SendMessage(parameters);
+		MiniGameManager.SendMessage(dictionary);
 	}
 
 	public void loadMoneyIcon()
@@ -608,25 +605,25 @@ public class TccBoardController : MonoBehaviour, IGame
 
 	public void loadChooseValueIcon()
 	{
-		foreach (GameObject obj in rbAmountBet.GameObjects)
+		foreach (GameObject button in rbAmountBet.GameObjects)
 		{
-			UILabel componentInChildren = obj.GetComponentInChildren<UILabel>();
+			UILabel label = button.GetComponentInChildren<UILabel>();
 			// Each amount button must have a child named "Icon".
-			UISprite component = obj.transform.FindChild("Icon").GetComponent<UISprite>();
-			int num = int.Parse(obj.name);
+			UISprite icon = button.transform.FindChild("Icon").GetComponent<UISprite>();
+			int index = int.Parse(button.name);
 			switch (BoardNumber)
 			{
 			case 0:
-				componentInChildren.text = AppUtils.FormatMoney((MoneyType == TypeMoney.Zen) ? TccConst.TYPE_AMOUNT_ZEN_1[num] : TccConst.TYPE_AMOUNT_COIN_1[num]);
-				component.spriteName = ((MoneyType != TypeMoney.Zen) ? "gold" : "zen");
+				label.text = AppUtils.FormatMoney((MoneyType == TypeMoney.Zen) ? TccConst.TYPE_AMOUNT_ZEN_1[index] : TccConst.TYPE_AMOUNT_COIN_1[index]);
+				icon.spriteName = ((MoneyType != TypeMoney.Zen) ? "gold" : "zen");
 				break;
 			case 1:
-				componentInChildren.text = AppUtils.FormatMoney((MoneyType == TypeMoney.Zen) ? TccConst.TYPE_AMOUNT_ZEN_2[num] : TccConst.TYPE_AMOUNT_COIN_2[num]);
-				component.spriteName = ((MoneyType != TypeMoney.Zen) ? "gold" : "zen");
+				label.text = AppUtils.FormatMoney((MoneyType == TypeMoney.Zen) ? TccConst.TYPE_AMOUNT_ZEN_2[index] : TccConst.TYPE_AMOUNT_COIN_2[index]);
+				icon.spriteName = ((MoneyType != TypeMoney.Zen) ? "gold" : "zen");
 				break;
 			case 2:
-				componentInChildren.text = AppUtils.FormatMoney((MoneyType == TypeMoney.Zen) ? TccConst.TYPE_AMOUNT_ZEN_3[num] : TccConst.TYPE_AMOUNT_COIN_3[num]);
-				component.spriteName = ((MoneyType != TypeMoney.Zen) ? "gold" : "zen");
+				label.text = AppUtils.FormatMoney((MoneyType == TypeMoney.Zen) ? TccConst.TYPE_AMOUNT_ZEN_3[index] : TccConst.TYPE_AMOUNT_COIN_3[index]);
+				icon.spriteName = ((MoneyType != TypeMoney.Zen) ? "gold" : "zen");
 				break;
 			}
 		}
@@ -660,15 +657,15 @@ public class TccBoardController : MonoBehaviour, IGame
 		// children named "0", "1", ... The last (newest) entry is highlighted.
 		for (int i = 0; i < histories.Length; i++)
 		{
-			GameObject gameObject = Utils.createGO(ResourceControllers.prefabItemHistory, ListHistories, default(Vector3), default(Vector3));
-			string[] array = histories[i].Split('/');
-			for (int j = 0; j < array.Length; j++)
+			GameObject item = Utils.createGO(ResourceControllers.prefabItemHistory, ListHistories, default(Vector3), default(Vector3));
+			string[] faces = histories[i].Split('/');
+			for (int j = 0; j < faces.Length; j++)
 			{
-				GameObject gameObject2 = gameObject.transform.FindChild(j.ToString()).gameObject;
-				gameObject2.GetComponent<UISprite>().spriteName = TccConst.CellSprites[int.Parse(array[j])];
+				GameObject face = item.transform.FindChild(j.ToString()).gameObject;
+				face.GetComponent<UISprite>().spriteName = TccConst.CellSprites[int.Parse(faces[j])];
 				if (i == histories.Length - 1)
 				{
-					gameObject2.transform.FindChild("Light").GetComponent<UISprite>().enabled = true;
+					face.transform.FindChild("Light").GetComponent<UISprite>().enabled = true;
 				}
 			}
 		}
@@ -739,9 +736,9 @@ public class TccBoardController : MonoBehaviour, IGame
 	/// </summary>
 	public void onSendDataBet()
 	{
-		long[] array = Utils.PopulateOneDimension<long>(0L, null, 6);
-		bool flag = false;
-		long num = 0L;
+		long[] bets = Utils.PopulateOneDimension<long>(0L, null, 6);
+		bool hasStake = false;
+		long total = 0L;
 		for (int i = 0; i < Cells.Count; i++)
 		{
 			if (MoneyType == TypeMoney.Zen)
@@ -752,9 +749,9 @@ public class TccBoardController : MonoBehaviour, IGame
 				}
 				else
 				{
-					array[i] = Cells[i].TempUserBetZen[BoardNumber];
-					num += array[i];
-					flag = true;
+					bets[i] = Cells[i].TempUserBetZen[BoardNumber];
+					total += bets[i];
+					hasStake = true;
 				}
 			}
 			else if (Cells[i].TempUserBetGold[BoardNumber] == 0L)
@@ -763,28 +760,27 @@ public class TccBoardController : MonoBehaviour, IGame
 			}
 			else
 			{
-				array[i] = Cells[i].TempUserBetGold[BoardNumber];
-				num += array[i];
-				flag = true;
+				bets[i] = Cells[i].TempUserBetGold[BoardNumber];
+				total += bets[i];
+				hasStake = true;
 			}
 		}
-		if (flag)
+		if (hasStake)
 		{
 			Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 			dictionary[102] = Code;
 			dictionary[103] = 3;
-			dictionary[29] = array;
-			dictionary[28] = num;
+			dictionary[29] = bets;
+			dictionary[28] = total;
 			dictionary[27] = BoardNumber;
 			dictionary[21] = MoneyType;
-			Dictionary<byte, object> parameters = dictionary;
-			MiniGameManager.SendMessage(parameters);
+			MiniGameManager.SendMessage(dictionary);
 			// The stake is added to the current total as soon as the request is sent, before the
 			// server confirms it with code 3.
 			CanX2Rebet[MoneyType][BoardNumber] = false;
-			for (int j = 0; j < array.Length; j++)
+			for (int j = 0; j < bets.Length; j++)
 			{
-				ListValuesCurrent[MoneyType][BoardNumber][j] += array[j];
+				ListValuesCurrent[MoneyType][BoardNumber][j] += bets[j];
 			}
 		}
 		else
@@ -819,16 +815,16 @@ public class TccBoardController : MonoBehaviour, IGame
 		}
 		// If no confirmed stake is above 0 on this board, rebet and x2 are allowed again. First
 		// throws when nothing matches, so -1 stays.
-		long num = -1L;
+		long firstStake = -1L;
 		long[] source = ListValuesCurrent[MoneyType][BoardNumber];
 		try
 		{
-			num = source.First((long x) => x > 0L);
+			firstStake = source.First((long x) => x > 0L);
 		}
 		catch
 		{
 		}
-		if (num == -1)
+		if (firstStake == -1)
 		{
 			CanX2Rebet[MoneyType][BoardNumber] = true;
 		}
@@ -931,8 +927,7 @@ public class TccBoardController : MonoBehaviour, IGame
 		{
 			return;
 		}
-		int[] resultShake = ResultShake;
-		foreach (int index in resultShake)
+		foreach (int index in ResultShake)
 		{
 			Cells[index].changeColorWin();
 		}
@@ -942,15 +937,15 @@ public class TccBoardController : MonoBehaviour, IGame
 	{
 		// Effects only show when the round paid out something in the current currency, and only on
 		// cells the player staked that have a positive result.
-		long num = (MoneyType == TypeMoney.Zen) ? WinBalanceZen : WinBalanceCoin;
-		if (num <= 0)
+		long winBalance = (MoneyType == TypeMoney.Zen) ? WinBalanceZen : WinBalanceCoin;
+		if (winBalance <= 0)
 		{
 			return;
 		}
 		for (int i = 0; i < Cells.Count; i++)
 		{
-			long num2 = (MoneyType == TypeMoney.Zen) ? Cells[i].UserBetZen[BoardNumber] : Cells[i].UserBetGold[BoardNumber];
-			if (num2 > 0 && ListResults != null && ListResults[i] > 0)
+			long bet = (MoneyType == TypeMoney.Zen) ? Cells[i].UserBetZen[BoardNumber] : Cells[i].UserBetGold[BoardNumber];
+			if (bet > 0 && ListResults != null && ListResults[i] > 0)
 			{
 				Cells[i].showEffectBalance(ListResults[i], true);
 			}
@@ -987,21 +982,21 @@ public class TccBoardController : MonoBehaviour, IGame
 			}
 			return false;
 		}
-		long num = 0L;
-		long[][] array = ListValuesPre[MoneyType];
-		for (int j = 0; j < array[BoardNumber].Length; j++)
+		long total = 0L;
+		long[][] previous = ListValuesPre[MoneyType];
+		for (int j = 0; j < previous[BoardNumber].Length; j++)
 		{
-			if (array[BoardNumber][j] != 0)
+			if (previous[BoardNumber][j] != 0)
 			{
-				num += array[BoardNumber][j];
+				total += previous[BoardNumber][j];
 			}
 		}
-		long num2 = (MoneyType == TypeMoney.Zen) ? player.BalanceZen : player.BalanceGold;
-		if (!(num > 0L))
+		long balance = (MoneyType == TypeMoney.Zen) ? player.BalanceZen : player.BalanceGold;
+		if (total <= 0)
 		{
 			return false;
 		}
-		if ((!is_rebet || num2 < num) && (is_rebet || num2 < num * 2))
+		if ((!is_rebet || balance < total) && (is_rebet || balance < total * 2))
 		{
 			return false;
 		}
@@ -1016,8 +1011,7 @@ public class TccBoardController : MonoBehaviour, IGame
 		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 		dictionary[102] = Code;
 		dictionary[103] = 7;
-		Dictionary<byte, object> parameters = dictionary;
-		MiniGameManager.SendMessage(parameters);
+		MiniGameManager.SendMessage(dictionary);
 	}
 	public void onCloseTutorial()
 	{
