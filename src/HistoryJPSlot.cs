@@ -38,9 +38,9 @@ public class HistoryJPSlot : MonoBehaviour
     public void onJackPotClick(TypeMoney type)
     {
         MiniGameManager.SendMessage(new Dictionary<byte, object> {
-            { (byte)102, SlotMachine.Instance.Code },
-            { (byte)103, SlotMachineTag.M_JACKPOT_SLOT },
-            { (byte)1, type}
+            { 102, SlotMachine.Instance.Code },
+            { 103, SlotMachineTag.M_JACKPOT_SLOT },
+            { 1, type}
 		});
     }
 

@@ -18,10 +18,10 @@ public class HistorySlotMachine : MonoBehaviour
     public void onHistoryButtonClick(TypeMoney type)
     {
         MiniGameManager.SendMessage(new Dictionary<byte, object>{ 
-            { (byte)102, SlotMachine.Instance.Code },
-            { (byte)103, SlotMachineTag.M_HISTORY  }, 
-            { (byte)1, type }, 
-            { (byte)2, Mine.Id }
+            { 102, SlotMachine.Instance.Code },
+            { 103, SlotMachineTag.M_HISTORY  }, 
+            { 1, type }, 
+            { 2, Mine.Id }
 		});
     }
 

@@ -84,9 +84,9 @@ public class MiniSlotMachineManager : MonoBehaviour
 		// Key 103 carries the command tag, as in btOpenBox, and key 1 carries the currency for the
 		// next roll.
 		MiniGameManager.SendMessage(new Dictionary<byte, object>{ 
-			{ (byte)102, SlotMachine.Instance.Code },
-            { (byte)103, 301 }, 
-			{ (byte)1, SlotMachine.Instance.typeMoneyRoll }
+			{ 102, SlotMachine.Instance.Code },
+            { 103, 301 }, 
+			{ 1, SlotMachine.Instance.typeMoneyRoll }
 		}); 
 	}
 
@@ -115,8 +115,8 @@ public class MiniSlotMachineManager : MonoBehaviour
             listHom[i].GetComponent<Box>().sprValueThuong.gameObject.SetActive(false);
         }
 		MiniGameManager.SendMessage(new Dictionary<byte, object>{
-			{ (byte)102, SlotMachine.Instance.Code },
-			{ (byte)103, MiniSlotMachineTag.M_CREATE_MINI_SLOT_MACHINE }
+			{ 102, SlotMachine.Instance.Code },
+			{ 103, MiniSlotMachineTag.M_CREATE_MINI_SLOT_MACHINE }
 		});
 	}
 
@@ -130,10 +130,10 @@ public class MiniSlotMachineManager : MonoBehaviour
 				
 				curentBox = posBox;
 				Dictionary<byte, object> d = new Dictionary<byte, object>();
-                d[(byte)1] = posBox;
-                d[(byte)2] = curentTypeMoney;
-                d[(byte)102] = SlotMachine.Instance.Code;
-                d[(byte)103] = MiniSlotMachineTag.M_OPEN_BOX_MINI_SLOT_MACHINE;
+                d[1] = posBox;
+                d[2] = curentTypeMoney;
+                d[102] = SlotMachine.Instance.Code;
+                d[103] = MiniSlotMachineTag.M_OPEN_BOX_MINI_SLOT_MACHINE;
                 MiniGameManager.SendMessage(d);
 			} else {
 				GameController.showToast (Localization.Get ("out_of_open"));
@@ -151,9 +151,9 @@ public class MiniSlotMachineManager : MonoBehaviour
 	/// </summary>
 	public void openBoxMSM(OperationResponse operationResponse)
 	{
-        bool success = (bool)operationResponse[(byte)1];
-        int valueBox  = (int)operationResponse[(byte)6];
-        int pos = (int)operationResponse[(byte)7];
+        bool success = (bool)operationResponse[1];
+        int valueBox  = (int)operationResponse[6];
+        int pos = (int)operationResponse[7];
 
         if (!success)
         {
@@ -168,12 +168,12 @@ public class MiniSlotMachineManager : MonoBehaviour
             GameController.showToast(Localization.Get("out_of_open"));
         
         }else{
-			phienId = (long)operationResponse [(byte)2];
-			soLanMo = (int)operationResponse [(byte)3];
-			tongThuong = (long)operationResponse [(byte)4];
+			phienId = (long)operationResponse [2];
+			soLanMo = (int)operationResponse [3];
+			tongThuong = (long)operationResponse [4];
 			// The value arrives boxed as a long, and unboxing it as any other type throws
 			// InvalidCastException. It is then stored as a float.
-			NhanGiaiThuong = (long)operationResponse [(byte)5];
+			NhanGiaiThuong = (long)operationResponse [5];
 			PhienId.text = phienId.ToString();
 			txSolanMoHom.text = "Số lần mở : " + soLanMo.ToString();
             txTongNhanThuong.text = AppUtils.FormatMoney(tongThuong, true);
@@ -196,9 +196,9 @@ public class MiniSlotMachineManager : MonoBehaviour
             if (soLanMo <= 0)
             {
                 // check reward
-                long moneyReward = (long)operationResponse[(byte)8];
-                type = (TypeMoney)(int)operationResponse[(byte)10];
-                curentMoney = (long) operationResponse[(byte)9];
+                long moneyReward = (long)operationResponse[8];
+                type = (TypeMoney)(int)operationResponse[10];
+                curentMoney = (long) operationResponse[9];
                 if (type == TypeMoney.Gold)
                 {
                     // The balance is replaced with the server's total, not added to.
@@ -258,13 +258,13 @@ public class MiniSlotMachineManager : MonoBehaviour
 	/// </summary>
 	public void createMiniSlotMachine(OperationResponse operationResponse)
 	{
-		bool success = (bool)operationResponse [(byte)1];
-		phienId = (long)operationResponse [(byte)2];
-		soLanMo = (int)operationResponse [(byte)3];
-		tongThuong = (long)operationResponse [(byte)4];
-		NhanGiaiThuong = (long)operationResponse [(byte)5];
-		int[] ListPosBoxActive = (int[])operationResponse [(byte)6];
-		int[] listValueReward =  (int[])operationResponse [(byte)7];
+		bool success = (bool)operationResponse [1];
+		phienId = (long)operationResponse [2];
+		soLanMo = (int)operationResponse [3];
+		tongThuong = (long)operationResponse [4];
+		NhanGiaiThuong = (long)operationResponse [5];
+		int[] ListPosBoxActive = (int[])operationResponse [6];
+		int[] listValueReward =  (int[])operationResponse [7];
 
 		PhienId.text = phienId.ToString();
 		txSolanMoHom.text =  "Số lần mở : "+soLanMo.ToString();
@@ -329,13 +329,13 @@ public class MiniSlotMachineManager : MonoBehaviour
 	public void joinMiniSlotMachine(OperationResponse operationResponse)
 	{
 		
-		TypeMoney type = (TypeMoney)(int)operationResponse [(byte)1];
-		phienId = (long)operationResponse [(byte)3];
-		soLanMo = (int)operationResponse [(byte)4];
-		tongThuong = (long)operationResponse [(byte)5];
-		NhanGiaiThuong = (long)operationResponse [(byte)6];
-		int[] ListPosBoxActive = (int[])operationResponse [(byte)7];
-		int[] listValueReward =  (int[])operationResponse [(byte)8];
+		TypeMoney type = (TypeMoney)(int)operationResponse [1];
+		phienId = (long)operationResponse [3];
+		soLanMo = (int)operationResponse [4];
+		tongThuong = (long)operationResponse [5];
+		NhanGiaiThuong = (long)operationResponse [6];
+		int[] ListPosBoxActive = (int[])operationResponse [7];
+		int[] listValueReward =  (int[])operationResponse [8];
 		PhienId.text = Localization.Get("phien_")+phienId.ToString();
 		txSolanMoHom.text = "Số lần mở : "+soLanMo.ToString();
         txTongNhanThuong.text = AppUtils.FormatMoney(tongThuong, true);

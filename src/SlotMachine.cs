@@ -239,7 +239,7 @@ public class SlotMachine : MonoBehaviour, IGame
             GameController.showToast(Localization.Get("still_have_free"));
             return;
         }
-        MiniGameManager.SendMessage(new Dictionary<byte, object>() { { (byte)102, Code }, { (byte)103, 500 }, { (byte)1, typeMoneyRoll } });
+        MiniGameManager.SendMessage(new Dictionary<byte, object>() { { 102, Code }, { 103, SlotMachineTag.ChangeTypeMoney }, { 1, typeMoneyRoll } });
 
     }
     /// <summary>
@@ -248,9 +248,9 @@ public class SlotMachine : MonoBehaviour, IGame
     /// <param name="operationResponse">dữ liệu trả về từ sever</param>
     public void onJoinSlotMachine(OperationResponse operationResponse)
     {
-        bool statusBonus = (bool)operationResponse[(byte)2];
+        bool statusBonus = (bool)operationResponse[2];
         gameObject.SetActive(true);
-        txPhienId.text = Localization.Get("phien_") + (Int64)operationResponse[(byte)3];
+        txPhienId.text = Localization.Get("phien_") + (Int64)operationResponse[3];
         if (statusBonus)
         {
             objGameMain.SetActive(false);
@@ -265,12 +265,12 @@ public class SlotMachine : MonoBehaviour, IGame
             {
                 objMiniSlotMachine.SetActive(false);
             }
-            TypeMoney typeMoney = (TypeMoney)(int)operationResponse[(byte)1];
+            TypeMoney typeMoney = (TypeMoney)(int)operationResponse[1];
             typeMoneyRoll = typeMoney;
             objMiniSlotMachine.SetActive(false);
-            freeRoll = (int)operationResponse[(byte)4];
-            int betIndexJoin = (int)(operationResponse.Parameters)[(byte)24];
-            int linesJoin = (int)(operationResponse.Parameters)[(byte)25];
+            freeRoll = (int)operationResponse[4];
+            int betIndexJoin = (int)(operationResponse.Parameters)[24];
+            int linesJoin = (int)(operationResponse.Parameters)[25];
             lanes = linesJoin;
             lanesLabel.GetComponent<UIInput>().value = Localization.Get("line_") + lanes;
 
@@ -285,8 +285,8 @@ public class SlotMachine : MonoBehaviour, IGame
                 PrizeMoneyIcon.spriteName = "zen1";
                 sprTypeMoney.spriteName = "zen1";
                 sprTypeMoney.gameObject.GetComponent<UIButton>().normalSprite= "zen1";
-                quyThuong = (long)operationResponse[(byte)5];
-                moneySlotMachine = (long)operationResponse[(byte)7];
+                quyThuong = (long)operationResponse[5];
+                moneySlotMachine = (long)operationResponse[7];
                 Mine.Zen = moneySlotMachine;
             }
             else
@@ -294,8 +294,8 @@ public class SlotMachine : MonoBehaviour, IGame
                 PrizeMoneyIcon.spriteName = "gold";
                 sprTypeMoney.spriteName = "gold";
                 sprTypeMoney.gameObject.GetComponent<UIButton>().normalSprite = "gold";
-                quyThuong = (long)operationResponse[(byte)6];
-                moneySlotMachine = (long)operationResponse[(byte)8];
+                quyThuong = (long)operationResponse[6];
+                moneySlotMachine = (long)operationResponse[8];
                 Mine.Gold = moneySlotMachine;
             }
             txQuyThuong.text = AppUtils.FormatMoney(quyThuong, true);
@@ -345,7 +345,7 @@ public class SlotMachine : MonoBehaviour, IGame
                 }
                 else
                 {
-                    GameObject temp = GameObject.Instantiate(itemHistory) as GameObject;
+                    GameObject temp = GameObject.Instantiate(itemHistory);
                     temp.transform.parent = scrollviewHistory.transform;
                     temp.transform.localScale = Vector3.one;
                     temp.transform.localPosition = new Vector3(0, posYInit - i * (padding + itemWidth), 0);
@@ -370,18 +370,18 @@ public class SlotMachine : MonoBehaviour, IGame
     /// <param name="operationResponse"></param>
     public void onUpdateQuyThuong(OperationResponse operationResponse)
     {
-        TypeMoney typeMoneyFollowUpdateQuyThuong = (TypeMoney)(int)operationResponse[(byte)3];
+        TypeMoney typeMoneyFollowUpdateQuyThuong = (TypeMoney)(int)operationResponse[3];
         // Pool updates for the other currency are ignored. The Zen pool arrives under key 2 and
         // the other under key 1.
         if (typeMoneyFollowUpdateQuyThuong == typeMoneyRoll)
         {
             if (typeMoneyFollowUpdateQuyThuong == TypeMoney.Zen)
             {
-                quyThuong = (long)operationResponse[(byte)2];
+                quyThuong = (long)operationResponse[2];
             }
             else
             {
-                quyThuong = (long)operationResponse[(byte)1];
+                quyThuong = (long)operationResponse[1];
             }
             txQuyThuong.text = AppUtils.FormatMoney(quyThuong, true);
         }
@@ -424,43 +424,43 @@ public class SlotMachine : MonoBehaviour, IGame
                 tutorial.StartTutorial();
                 GameController.onLoadComplete();
                 break;
-            case 1:
+            case SlotMachineTag.ROLL:
                 Debug.Log("SlotMachineTag.ROLL");
                 RollResponseHandler(operationResponse);
                 break;
-            case 0:
+            case SlotMachineTag.ERROR:
                 ErrorResponseHandler(operationResponse);
                 break;
             case 601:
                 reset();
                 break;
-            case 501:
+            case SlotMachineTag.CheckMoney:
                 locked = false;
-                string toast = (string)operationResponse[(byte)1];
+                string toast = (string)operationResponse[1];
                 GameController.showToast(toast);
                 restartStatus();
                 reset();//update hệ số chọn auto về 1
                 break;
-            case 490:
+            case MiniSlotMachineTag.S_CREATE_MINI_SLOT_MACHINE:
                 Debug.Log("SlotMachineTag.S_CREATE_MINI_SLOT_MACHINE");
                 objMiniSlotMachine.SetActive(true);
                 MiniSlotMachineManager.Instance.createMiniSlotMachine(operationResponse);
                 break;
-            case 491:
+            case MiniSlotMachineTag.S_OPEN_BOX_MINI_SLOT_MACHINE:
                 Debug.Log("SlotMachineTag.S_OPEN_BOX_MINI_SLOT_MACHINE");
                 MiniSlotMachineManager.Instance.openBoxMSM(operationResponse);
                 break;
-            case 502:
+            case SlotMachineTag.S_UPDATE_QUY_THUONG:
                 onUpdateQuyThuong(operationResponse);
                 GameController.onLoadComplete();
                 break;
-            case 500:
+            case SlotMachineTag.ChangeTypeMoney:
                 restartStatus();//reset trạng thái Auto
                 reset();//update hệ số chọn auto về 1
                 Debug.Log("SlotMachineTag.ChangeTypeMoney");
-                typeMoneyRoll = (TypeMoney)(int)operationResponse[(byte)2];
-                long moneySlotMachinetypeMoney = (long)operationResponse[(byte)3];
-                long quyThuongTypeMoney = (long)operationResponse[(byte)1];
+                typeMoneyRoll = (TypeMoney)(int)operationResponse[2];
+                long moneySlotMachinetypeMoney = (long)operationResponse[3];
+                long quyThuongTypeMoney = (long)operationResponse[1];
                 moneySlotMachine = moneySlotMachinetypeMoney;
                 txQuyThuong.text = AppUtils.FormatMoney(quyThuongTypeMoney, true);
                 if (typeMoneyRoll != TypeMoney.Zen)
@@ -478,22 +478,22 @@ public class SlotMachine : MonoBehaviour, IGame
                     Mine.Zen = moneySlotMachinetypeMoney;
                 }
                 break;
-            case 512:
+            case SlotMachineTag.S_HISTORY:
                 if (operationResponse.Parameters.ContainsKey(2))
                 {
-                    object[][] listHistory = (object[][])operationResponse[(byte)2];
+                    object[][] listHistory = (object[][])operationResponse[2];
                     showHistory(listHistory);
                     Debug.Log(LitJson.JsonMapper.ToJson(listHistory));
                 }
                 GameController.onLoadComplete();
                 break;
-            case 513:
-                object[][] listRanking = (object[][])operationResponse[(byte)2];
+            case SlotMachineTag.S_RANKING:
+                object[][] listRanking = (object[][])operationResponse[2];
                 slotRanking.loadItemsRank(listRanking);
                 GameController.onLoadComplete();
                 break;
-           case 514:
-                object[][] listJackpotRanking = (object[][])operationResponse[(byte)2];
+           case SlotMachineTag.S_JACKPOT_SLOT:
+                object[][] listJackpotRanking = (object[][])operationResponse[2];
                 historyJackPot.loadItemsJackPot(listJackpotRanking);
                 GameController.onLoadComplete();
                 break;
@@ -658,7 +658,7 @@ public class SlotMachine : MonoBehaviour, IGame
             line._items = new Tile[totalRow];
             for (int t = 0; t < totalRow; t++)
             {
-                GameObject item = (GameObject)GameObject.Instantiate(cellItemPrefab);
+                GameObject item = GameObject.Instantiate(cellItemPrefab);
                 item.name = "Tile" + (t + 1).ToString("000");
                 item.transform.parent = node.transform;
                 item.transform.localScale = cellScale;
@@ -1203,8 +1203,8 @@ public class SlotMachine : MonoBehaviour, IGame
             dragBtRoll.Roll();
             isRolling = true; 
             locked = true;
-            MiniGameManager.SendMessage(new Dictionary<byte, object>() { { (byte)102, Code }, { (byte)103, 1 }, { (byte)1, betIndex },
-            { (byte)2, lanes }, { (byte)3, typeMoneyRoll }, { (byte)4, num_scacctter }, { (byte)5, num_bonnus } });
+            MiniGameManager.SendMessage(new Dictionary<byte, object>() { { 102, Code }, { 103, SlotMachineTag.ROLL }, { 1, betIndex },
+            { 2, lanes }, { 3, typeMoneyRoll }, { 4, num_scacctter }, { 5, num_bonnus } });
         }
         else
         {
@@ -1227,9 +1227,9 @@ public class SlotMachine : MonoBehaviour, IGame
         // Clears the send lock as soon as the reply arrives, so a later RollRequest is accepted
         // even while the reels are still animating; isRolling keeps guarding the animation.
         locked = false;
-        int[][] winItem = (int[][])operationResponse.Parameters[(byte)1];
-        totalWinValue = (long)operationResponse.Parameters[(byte)2];
-        int lastFreeRoll = (int)operationResponse.Parameters[(byte)3];
+        int[][] winItem = (int[][])operationResponse.Parameters[1];
+        totalWinValue = (long)operationResponse.Parameters[2];
+        int lastFreeRoll = (int)operationResponse.Parameters[3];
         // Free spins gained on this spin. The server's count already has this spin's own free
         // round taken off, so one is added back when this spin was a free one. Example: 3 free
         // before, server returns 5, delta = 5 - 3 + 1 = 3.
@@ -1238,45 +1238,45 @@ public class SlotMachine : MonoBehaviour, IGame
         // the spin.
         if (freeRoll > 0) deltaFreeRoll++;
         freeRoll = lastFreeRoll;
-        TypeMoney typeMoneyResponse = (TypeMoney)(int)operationResponse.Parameters[(byte)4];
-        phienId = (long)operationResponse.Parameters[(byte)5];
+        TypeMoney typeMoneyResponse = (TypeMoney)(int)operationResponse.Parameters[4];
+        phienId = (long)operationResponse.Parameters[5];
         // bingoList, typeList and countList are parallel arrays indexed by winning entry: payline
         // index, symbol type, and number of matching tiles counted from the first reel. The
         // highlight and the log both rely on them having equal length.
-        bingoList = new List<int>((int[])operationResponse.Parameters[(byte)6]);
-        typeList = new List<int>((int[])operationResponse.Parameters[(byte)7]);
-        countList = new List<int>((int[])operationResponse.Parameters[(byte)8]);
+        bingoList = new List<int>((int[])operationResponse.Parameters[6]);
+        typeList = new List<int>((int[])operationResponse.Parameters[7]);
+        countList = new List<int>((int[])operationResponse.Parameters[8]);
         // Each currency has its own keys for jackpot pool, slot money and wallet balance: 10/13/11
         // for Zen, 9/14/12 otherwise. Using the other set would show the wrong currency's pool.
         if (typeMoneyResponse == TypeMoney.Zen)
         {
-            quyThuong = (long)operationResponse.Parameters[(byte)10];
-            moneySlotMachine = (long)operationResponse.Parameters[(byte)13];
-            Mine.Zen = (long)operationResponse.Parameters[(byte)11];
+            quyThuong = (long)operationResponse.Parameters[10];
+            moneySlotMachine = (long)operationResponse.Parameters[13];
+            Mine.Zen = (long)operationResponse.Parameters[11];
         }
         else
         {
-            quyThuong = (long)operationResponse.Parameters[(byte)9];
-            moneySlotMachine = (long)operationResponse.Parameters[(byte)14];
-            Mine.Gold = (long)operationResponse.Parameters[(byte)12];
+            quyThuong = (long)operationResponse.Parameters[9];
+            moneySlotMachine = (long)operationResponse.Parameters[14];
+            Mine.Gold = (long)operationResponse.Parameters[12];
         }
         // The server's bet index and line count replace the local ones, because free spins are
         // played at the bet the server holds, not at whatever the buttons show.
-        int betIndex = (int)operationResponse.Parameters[(byte)15];
-        int line = (int)operationResponse.Parameters[(byte)16];
+        int betIndex = (int)operationResponse.Parameters[15];
+        int line = (int)operationResponse.Parameters[16];
         RolledItem = new List<int[]>();
         foreach (int[] item in winItem)
         {
             RolledItem.Add(item);
         }
-        statusEndFreeRoll = (bool)operationResponse.Parameters[(byte)22];
-        totalWinEndFree = (long)operationResponse.Parameters[(byte)21];
+        statusEndFreeRoll = (bool)operationResponse.Parameters[22];
+        totalWinEndFree = (long)operationResponse.Parameters[21];
         WinQuyThuong = 0;
         // Key 25 is only present when the jackpot was hit, so it is reset to zero first to keep an
         // old jackpot from showing again.
-        if (operationResponse.Parameters.ContainsKey((byte)25))
+        if (operationResponse.Parameters.ContainsKey(25))
         {
-            WinQuyThuong = (long)operationResponse.Parameters[(byte)25];
+            WinQuyThuong = (long)operationResponse.Parameters[25];
         }
         this.betIndex = betIndex;
         lanes = line;
@@ -1291,13 +1291,13 @@ public class SlotMachine : MonoBehaviour, IGame
 
         Debug.Log("start check statusbonus");
         // The bonus fields 18 to 20 are only read when this flag is set.
-        statusBonus = (bool)operationResponse.Parameters[(byte)17];
+        statusBonus = (bool)operationResponse.Parameters[17];
 
         if (statusBonus == true)
         {
-            solanmoMSM = (int)operationResponse.Parameters[(byte)18];
-            tongThuong = (long)operationResponse.Parameters[(byte)19];
-            nhanGiaiThuong = (long)operationResponse.Parameters[(byte)20];
+            solanmoMSM = (int)operationResponse.Parameters[18];
+            tongThuong = (long)operationResponse.Parameters[19];
+            nhanGiaiThuong = (long)operationResponse.Parameters[20];
 
         }
         Debug.Log("start roll");
@@ -1316,7 +1316,7 @@ public class SlotMachine : MonoBehaviour, IGame
     {
         locked = false;
         isRolling = false;
-        string toast = (string)operationResponse[(byte)1];
+        string toast = (string)operationResponse[1];
         GameController.showToast(toast);
     }
 

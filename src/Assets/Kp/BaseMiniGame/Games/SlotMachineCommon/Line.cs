@@ -73,9 +73,9 @@ namespace Assets.Kp.BaseMiniGame.Games.SlotMachineCommon
 			}
 			// This local shadows the field, which is why the column check uses this.idx.
 			int idx = 0;
-			int totalCell1 = 7;
+			int cellCount = 7;
 			List<Tile> items = new List<Tile> ();
-			for (int i = 1; i < totalCell1; i++) {
+			for (int i = 1; i < cellCount; i++) {
 				items.Add(_items[i]);
 				_items[i].idx = idx++;
 			}
@@ -92,10 +92,10 @@ namespace Assets.Kp.BaseMiniGame.Games.SlotMachineCommon
 			for (int i = 0; i < 1; i++) {
 				items.Add(_items[i]);
 				_items[i].idx = idx++;
-				_items[i].MoveTo (totalCell1++);
+				_items[i].MoveTo (cellCount++);
 			}
 			_items = items.ToArray();
-			for (int i = 0; i < totalCell1 - 1; i++) {
+			for (int i = 0; i < cellCount - 1; i++) {
 				_items[i].TweenMoveTo(i, forever);
 			}
 

@@ -17,9 +17,9 @@ namespace Assets.Kp.BaseMiniGame.Games.SlotMachineCommon
 			gameObject.SetActive(true);
 			SlotMachine.Instance.cameraEffectLine.gameObject.SetActive(false);
 			MiniGameManager.SendMessage(new Dictionary<byte, object> {
-				{ (byte)102, SlotMachine.Instance.Code },
-				{ (byte)103, SlotMachineTag.M_RANKING },
-				{ (byte)1, SlotMachine.Instance.typeMoneyRoll }
+				{ 102, SlotMachine.Instance.Code },
+				{ 103, SlotMachineTag.M_RANKING },
+				{ 1, SlotMachine.Instance.typeMoneyRoll }
 			});
 		}
 
