@@ -23,10 +23,10 @@ public class History100Phien : MonoBehaviour
 	public void show()
 	{
 		base.gameObject.SetActive(true);
-		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
-		dictionary[102] = TaiXiuBoardController.Instance.Code;
-		dictionary[103] = 449;
-		MiniGameManager.SendMessage(dictionary);
+		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+		parameters[102] = TaiXiuBoardController.Instance.Code;
+		parameters[103] = 449;
+		MiniGameManager.SendMessage(parameters);
 	}
 
 	public void btClose()

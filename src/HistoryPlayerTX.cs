@@ -12,11 +12,11 @@ public class HistoryPlayerTX : MonoBehaviour
 	public void show()
 	{
 		base.gameObject.SetActive(true);
-		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
-		dictionary[102] = TaiXiuBoardController.Instance.Code;
-		dictionary[103] = 451;
-		dictionary[1] = TaiXiuBoardController.Instance.curentTypeMoney;
-		MiniGameManager.SendMessage(dictionary);
+		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+		parameters[102] = TaiXiuBoardController.Instance.Code;
+		parameters[103] = 451;
+		parameters[1] = TaiXiuBoardController.Instance.curentTypeMoney;
+		MiniGameManager.SendMessage(parameters);
 	}
 
 	public void btClose()

@@ -25,9 +25,9 @@ public class ItemInfoPhien : MonoBehaviour
 	public void OnClick()
 	{
 		TaiXiuManager.Instance.objChiTietPhien.GetComponent<ChiTietPhien>().curentIndex = index;
-		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
-		dictionary[102] = TaiXiuBoardController.Instance.Code;
-		dictionary[103] = 448;
-		MiniGameManager.SendMessage(dictionary);
+		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+		parameters[102] = TaiXiuBoardController.Instance.Code;
+		parameters[103] = 448;
+		MiniGameManager.SendMessage(parameters);
 	}
 }

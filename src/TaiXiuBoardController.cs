@@ -109,7 +109,7 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 		Instance = this;
 		// Code must be set before any message is built, because every request puts it under key
 		// 102 and the join handler compares it against the other games.
-		Code = 10;
+		Code = (int)GameCode.TAI_XIU;
 	}
 
 	private void OnBalanceChangeTaiXiu()
@@ -346,16 +346,16 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 	public void MBetTaiXiu(TypeMoney type, long valueBet, BetType betType)
 	{
 		Debug.Log("M_BET_TAI_XIU");
-		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
-		dictionary[1] = type;
-		dictionary[2] = valueBet;
-		dictionary[3] = betType;
+		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+		parameters[1] = type;
+		parameters[2] = valueBet;
+		parameters[3] = betType;
 		// Key 102 carries this game's code and key 103 the operation number. The server's replies
 		// come back through OnOperationResponse under the sub-operation codes handled in its
 		// switch.
-		dictionary[102] = Code;
-		dictionary[103] = 445;
-		MiniGameManager.SendMessage(dictionary);
+		parameters[102] = Code;
+		parameters[103] = 445;
+		MiniGameManager.SendMessage(parameters);
 		Debug.Log("request bet tai xiu " + valueBet);
 	}
 
@@ -376,13 +376,13 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 
 	public void btChangeTypeMoney()
 	{
-		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
-		dictionary[102] = Code;
-		dictionary[103] = 447;
+		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+		parameters[102] = Code;
+		parameters[103] = 447;
 		// This sends the currency currently in use. The server's reply, handled in case 406,
 		// decides the new currency, and onChangeTypeMoney applies it from parameter 9.
-		dictionary[1] = curentTypeMoney;
-		MiniGameManager.SendMessage(dictionary);
+		parameters[1] = curentTypeMoney;
+		MiniGameManager.SendMessage(parameters);
 	}
 
 	public void OnEvent(EventData photonEvent)
@@ -397,9 +397,9 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 		{
 			TaiXiuManager.Instance.objChiTietPhien.SetActive(true);
 		}
-		ChiTietPhien component = TaiXiuManager.Instance.objChiTietPhien.GetComponent<ChiTietPhien>();
-		component.curentIndex = index;
-		component.loadData(dataHistory, index);
+		ChiTietPhien chiTietPhien = TaiXiuManager.Instance.objChiTietPhien.GetComponent<ChiTietPhien>();
+		chiTietPhien.curentIndex = index;
+		chiTietPhien.loadData(dataHistory, index);
 	}
 
 	public void OnOperationResponse(int subOperationCode, OperationResponse operationResponse)
@@ -551,10 +551,10 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 		case 452:
 		{
 			long winMoney = (long)operationResponse.Parameters[1];
-			TypeMoney typeMoney2 = (TypeMoney)(int)operationResponse.Parameters[2];
+			TypeMoney typeMoney = (TypeMoney)(int)operationResponse.Parameters[2];
 			// A win in the other currency shows no popup. The balances are set separately when the
 			// round ends.
-			if (typeMoney2 == curentTypeMoney)
+			if (typeMoney == curentTypeMoney)
 			{
 				TaiXiuManager.Instance.showTextPlusMoney("+" + AppUtils.FormatMoney(winMoney));
 			}
@@ -571,7 +571,7 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 		case 448:
 		{
 			Debug.Log("M_HISTORY");
-			ChiTietPhien component = TaiXiuManager.Instance.objChiTietPhien.GetComponent<ChiTietPhien>();
+			ChiTietPhien chiTietPhien = TaiXiuManager.Instance.objChiTietPhien.GetComponent<ChiTietPhien>();
 			if (operationResponse.Parameters.ContainsKey(2))
 			{
 				list_history = (object[])operationResponse.Parameters[2];
@@ -579,7 +579,7 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 				{
 					// Passing the panel's current index keeps the detail view on the same entry
 					// when fresh history data arrives.
-					onChiTietPhien(list_history, component.curentIndex);
+					onChiTietPhien(list_history, chiTietPhien.curentIndex);
 				}
 			}
 			GameController.onLoadComplete();
@@ -643,12 +643,12 @@ public class TaiXiuBoardController : MonoBehaviour, IGame
 	{
 		// The leave request goes out only while the board is active, so calling close again, for
 		// example from another game's join loop, sends nothing more.
-		if (!(TaiXiuManager.Instance == null) && base.gameObject.activeSelf)
+		if (TaiXiuManager.Instance != null && base.gameObject.activeSelf)
 		{
-			Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
-			dictionary[102] = Code;
-			dictionary[103] = 446;
-			MiniGameManager.SendMessage(dictionary);
+			Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+			parameters[102] = Code;
+			parameters[103] = 446;
+			MiniGameManager.SendMessage(parameters);
 			TaiXiuManager.Instance.resetTaiXiu();
 			base.gameObject.SetActive(false);
 			MiniGameManager.Instance.MiniGameObject.hideMark();
