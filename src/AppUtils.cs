@@ -12,7 +12,7 @@ public class AppUtils
 	/// </summary>
 	public static string FormatMoney(long money, bool is_short = false, string prefix = "", string suffix = "")
 	{
-		string text;
+		string amount;
 		if (is_short && Math.Abs(money) >= 1000)
 		{
 			double value = money;
@@ -22,12 +22,12 @@ public class AppUtils
 				value /= 1000;
 				unit++;
 			}
-			text = Math.Round(value, 2).ToString("0.##", MoneyFormat) + Units[unit];
+			amount = Math.Round(value, 2).ToString("0.##", MoneyFormat) + Units[unit];
 		}
 		else
 		{
-			text = money.ToString("#,##0", MoneyFormat);
+			amount = money.ToString("#,##0", MoneyFormat);
 		}
-		return prefix + text + suffix;
+		return prefix + amount + suffix;
 	}
 }

@@ -87,20 +87,20 @@ public class BaseBoardController : MonoBehaviour
 		}
 		for (int i = 0; i < Game.MaxPlayerInBoard; i++)
 		{
-			BasePlayerController basePlayerController = null;
+			BasePlayerController player = null;
 			if (Inited)
 			{
 				// Reuse assumes ListPlayers already holds at least MaxPlayerInBoard entries from
 				// the first call.
-				basePlayerController = ListPlayers[i];
+				player = ListPlayers[i];
 			}
 			else
 			{
-				GameObject gameObject = Utils.createGO(GameConfigs.PlayerUIs[GameId], ListPlayerArea, default(Vector3), default(Vector3));
-				basePlayerController = gameObject.GetComponent<BasePlayerController>();
-				ListPlayers.Add(basePlayerController);
+				GameObject seat = Utils.createGO(GameConfigs.PlayerUIs[GameId], ListPlayerArea, default(Vector3), default(Vector3));
+				player = seat.GetComponent<BasePlayerController>();
+				ListPlayers.Add(player);
 			}
-			basePlayerController.init(GameId, i);
+			player.init(GameId, i);
 		}
 	}
 
@@ -138,19 +138,19 @@ public class BaseBoardController : MonoBehaviour
 	public void setPlayerData(int server_position, int id, string name, string display_name, long balance, long bet, PlayerStatus status, int win_time, int lose_time, string register_time, string status_text, bool ready, string device_os, string location, int level, long chip, long zen, long gold)
 	{
 		int clientPosition = calcClientPosition(server_position);
-		BasePlayerController basePlayerController = ListPlayers[clientPosition];
-		basePlayerController.setData(id, name, display_name, balance, bet, status, ready, win_time, lose_time, register_time, status_text, device_os, location, level, chip);
-		basePlayerController.Zen = zen;
-		basePlayerController.Gold = gold;
+		BasePlayerController player = ListPlayers[clientPosition];
+		player.setData(id, name, display_name, balance, bet, status, ready, win_time, lose_time, register_time, status_text, device_os, location, level, chip);
+		player.Zen = zen;
+		player.Gold = gold;
 	}
 
 	public void onPlayerReady(int ready_id, bool ready)
 	{
-		BasePlayerController playerById = getPlayerById(ready_id);
-		if (!(playerById == null))
+		BasePlayerController player = getPlayerById(ready_id);
+		if (player != null)
 		{
-			playerById.Ready = ready;
-			playerById.onReady(ready);
+			player.Ready = ready;
+			player.onReady(ready);
 			SoundController.play(SoundController.Instance.Ready, 1f, 1f);
 		}
 	}
@@ -305,9 +305,9 @@ public class BaseBoardController : MonoBehaviour
 		}
 		if (effect)
 		{
-			TweenScale component = Owner.iconOwner.GetComponent<TweenScale>();
-			component.ResetToBeginning();
-			component.PlayForward();
+			TweenScale ownerScale = Owner.iconOwner.GetComponent<TweenScale>();
+			ownerScale.ResetToBeginning();
+			ownerScale.PlayForward();
 		}
 		Mine.IsBoardOwner = (owner_id == Mine.Id);
 	}
@@ -357,8 +357,8 @@ public class BaseBoardController : MonoBehaviour
 		Status = BoardStatus.FINISHED;
 		for (int i = 0; i < ListPlayerIds.Count; i++)
 		{
-			BasePlayerController playerByIndex = getPlayerByIndex(i);
-			playerByIndex.setStatus(PlayerStatus.FINISHED);
+			BasePlayerController player = getPlayerByIndex(i);
+			player.setStatus(PlayerStatus.FINISHED);
 		}
 		if (Mine.Status != PlayerStatus.VIEWING)
 		{
@@ -368,8 +368,8 @@ public class BaseBoardController : MonoBehaviour
 				// For the local player the ready button appears only if they are not yet ready.
 				GeneralBoardController.btnReady.SetActive(!minePlayer.Ready);
 			}
-			BasePlayerController basePlayerController = getPlayerById(Mine.Id);
-			basePlayerController.gameObject.transform.localPosition = GameConfigs.PlayerUIPositions[GameId][0];
+			BasePlayerController mine = getPlayerById(Mine.Id);
+			mine.gameObject.transform.localPosition = GameConfigs.PlayerUIPositions[GameId][0];
 		}
 		// The previous kick timer is stopped before a new one starts, so at most one timer runs at
 		// a time.
@@ -389,11 +389,11 @@ public class BaseBoardController : MonoBehaviour
 		Status = BoardStatus.PLAYING;
 		for (int i = 0; i < ListPlayerIds.Count; i++)
 		{
-			BasePlayerController playerByIndex = getPlayerByIndex(i);
-			playerByIndex.Status = PlayerStatus.PLAYING;
-			playerByIndex.setStatus(PlayerStatus.PLAYING);
-			playerByIndex.Ready = false;
-			playerByIndex.onReady(false);
+			BasePlayerController player = getPlayerByIndex(i);
+			player.Status = PlayerStatus.PLAYING;
+			player.setStatus(PlayerStatus.PLAYING);
+			player.Ready = false;
+			player.onReady(false);
 		}
 		GeneralBoardController.btnReady.gameObject.SetActive(false);
 		GameController.Instance.PopupInviteToPlay.gameObject.SetActive(false);
@@ -420,37 +420,37 @@ public class BaseBoardController : MonoBehaviour
 	{
 		if (GameId == GameCode.BA_CAY)
 		{
-			BaCayBoardController ba = (BaCayBoardController)(object)this;
+			BaCayBoardController ba = (BaCayBoardController)this;
 			StartCoroutine(ba.onEndGame(operation_response));
 		}
 		else if (GameId == GameCode.TIEN_LEN_MIEN_NAM)
 		{
-			TlmnBoardController tla = (TlmnBoardController)(object)this;
+			TlmnBoardController tla = (TlmnBoardController)this;
 			StartCoroutine(tla.onEndGame(operation_response));
 		}
 		else if (GameId == GameCode.PHOM)
 		{
-			PhomBoardController phm = (PhomBoardController)(object)this;
+			PhomBoardController phm = (PhomBoardController)this;
 			StartCoroutine(phm.onEndGame(operation_response));
 		}
 		else if (GameId == GameCode.SAM)
 		{
-			SamBoardController sam = (SamBoardController)(object)this;
+			SamBoardController sam = (SamBoardController)this;
 			StartCoroutine(sam.onEndGame(operation_response));
 		}
 		else if (GameId == GameCode.POKER)
 		{
-			PokerBoardController poker = (PokerBoardController)(object)this;
+			PokerBoardController poker = (PokerBoardController)this;
 			StartCoroutine(poker.onEndGame(operation_response));
 		}
 		else if (GameId == GameCode.XOC_DIA)
 		{
-			XocDiaController xd = (XocDiaController)(object)this;
+			XocDiaController xd = (XocDiaController)this;
 			StartCoroutine(xd.onEndGame(operation_response));
 		}
 		else if (GameId == GameCode.CO_TUONG)
 		{
-			CotuongBoardController cotuong = (CotuongBoardController)(object)this;
+			CotuongBoardController cotuong = (CotuongBoardController)this;
 			StartCoroutine(cotuong.onEndGame(operation_response));
 		}
 		// The jackpot is optional in the response and defaults to 0. POKER labels are left alone
@@ -474,13 +474,13 @@ public class BaseBoardController : MonoBehaviour
 	{
 		for (int i = 0; i < ListPlayerIds.Count; i++)
 		{
-			BasePlayerController playerByIndex = getPlayerByIndex(i);
-			playerByIndex.setBalance(balances[i]);
+			BasePlayerController player = getPlayerByIndex(i);
+			player.setBalance(balances[i]);
 			if (chips != null)
 			{
-				playerByIndex.setChip(chips[i]);
+				player.setChip(chips[i]);
 			}
-			if (playerByIndex.Id == Mine.Id)
+			if (player.Id == Mine.Id)
 			{
 				Mine.setBalance(balances[i], GameController.TypeMoneyBet);
 			}
@@ -517,8 +517,8 @@ public class BaseBoardController : MonoBehaviour
 	public void onAnotherPlayerExitBoard(OperationResponse operation_response)
 	{
 		int id = (int)operation_response[1];
-		BasePlayerController playerById = getPlayerById(id);
-		playerById.setStatus(PlayerStatus.NONE);
+		BasePlayerController player = getPlayerById(id);
+		player.setStatus(PlayerStatus.NONE);
 		ListPlayerIds.Remove(id);
 	}
 
@@ -530,8 +530,8 @@ public class BaseBoardController : MonoBehaviour
 	{
 		for (int i = 0; i < ListPlayerIds.Count; i++)
 		{
-			BasePlayerController playerByIndex = getPlayerByIndex(i);
-			playerByIndex.stopTimer();
+			BasePlayerController player = getPlayerByIndex(i);
+			player.stopTimer();
 		}
 		if (time == 0)
 		{
@@ -541,8 +541,8 @@ public class BaseBoardController : MonoBehaviour
 		{
 			for (int j = 0; j < ListPlayerIds.Count; j++)
 			{
-				BasePlayerController playerByIndex2 = getPlayerByIndex(j);
-				playerByIndex2.onStartTurn(time, time, false);
+				BasePlayerController player = getPlayerByIndex(j);
+				player.onStartTurn(time, time, false);
 			}
 		}
 		else
@@ -557,22 +557,20 @@ public class BaseBoardController : MonoBehaviour
 	/// </summary>
 	public void onChangeBoardSettingResponse(OperationResponse operation_response)
 	{
-		BoardSettingCode boardSettingCode = (BoardSettingCode)(int)operation_response[1];
-		if (boardSettingCode == BoardSettingCode.BET)
+		BoardSettingCode setting = (BoardSettingCode)(int)operation_response[1];
+		if (setting == BoardSettingCode.BET)
 		{
-			long bet = (long)operation_response[2];
-			Bet = bet;
+			Bet = (long)operation_response[2];
 		}
-		else if (boardSettingCode == BoardSettingCode.MAX_PLAYER)
+		else if (setting == BoardSettingCode.MAX_PLAYER)
 		{
-			int maxPlayer = (int)operation_response[2];
-			MaxPlayer = maxPlayer;
+			MaxPlayer = (int)operation_response[2];
 		}
 		for (int i = 0; i < ListPlayerIds.Count; i++)
 		{
-			BasePlayerController playerByIndex = getPlayerByIndex(i);
-			playerByIndex.Ready = false;
-			playerByIndex.onReady(false);
+			BasePlayerController player = getPlayerByIndex(i);
+			player.Ready = false;
+			player.onReady(false);
 		}
 		if (Mine.Status != PlayerStatus.VIEWING && GameId != GameCode.POKER)
 		{
@@ -587,13 +585,13 @@ public class BaseBoardController : MonoBehaviour
 	{
 		int chatId = (int)operation_response[1];
 		string message = (string)operation_response[2];
-		BasePlayerController playerById = getPlayerById(chatId);
-		StartCoroutine(playerById.onChat(message));
+		BasePlayerController player = getPlayerById(chatId);
+		StartCoroutine(player.onChat(message));
 	}
 
 	public void onPlayerChat(int chat_id, string message)
 	{
-		BasePlayerController playerById = getPlayerById(chat_id);
-		StartCoroutine(playerById.onChat(message));
+		BasePlayerController player = getPlayerById(chat_id);
+		StartCoroutine(player.onChat(message));
 	}
 }

@@ -182,12 +182,12 @@ public class GameController : MonoBehaviour
 
 	public void showNews(List<CAds> list_ads)
 	{
-		string text = string.Empty;
+		string news = string.Empty;
 		foreach (CAds ads in list_ads)
 		{
-			text += ads.Title + "\n" + ads.Detail + "\n";
+			news += ads.Title + "\n" + ads.Detail + "\n";
 		}
-		lblNews.text = text.TrimEnd('\n');
+		lblNews.text = news.TrimEnd('\n');
 		PopupNews.SetActive(true);
 	}
 

@@ -177,12 +177,12 @@ public class MessageParser
 		string[] details = (string[])response[3];
 		string[] links = (string[])response[4];
 		string[] images = (string[])response[5];
-		List<CAds> list = new List<CAds>();
+		List<CAds> news = new List<CAds>();
 		for (int i = 0; i < ids.Length; i++)
 		{
-			list.Add(new CAds { EventID = ids[i], Title = titles[i], Detail = details[i], Link = links[i], LinkImage = images[i] });
+			news.Add(new CAds { EventID = ids[i], Title = titles[i], Detail = details[i], Link = links[i], LinkImage = images[i] });
 		}
 		GameController.onLoadComplete();
-		GameController.Instance.showNews(list);
+		GameController.Instance.showNews(news);
 	}
 }

@@ -257,7 +257,7 @@ public class NetworkManager : PunBehaviour
 	/// </summary>
 	private IEnumerator onDisconect() {
 		yield return 0;
-		int retry = PlayerPrefs.GetInt (RETRY_RECONNECT_KEY, (int)MAX_RETRY_RECONNECT);
+		int retry = PlayerPrefs.GetInt (RETRY_RECONNECT_KEY, MAX_RETRY_RECONNECT);
 		PlayerPrefs.SetInt (RETRY_RECONNECT_KEY, retry - 1);
 		PlayerPrefs.Save ();
 
@@ -350,7 +350,7 @@ public class NetworkManager : PunBehaviour
 	{
 		// Operation code 101 goes to the mini-game handler. Every other response is parsed as a
 		// regular message.
-		if (operationResponse.OperationCode == 101) {
+		if (operationResponse.OperationCode == MiniGameManager.OPERATION_CODE) {
 			MiniGameManager.OnOperationResponse (operationResponse);
 		} else {
 			MessageParser.parse (operationResponse);

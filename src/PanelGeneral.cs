@@ -153,9 +153,9 @@ public class PanelGeneral : MonoBehaviour
 
     }
 
-    private void OnTopupError(string obj)
+    private void OnTopupError(string message)
     {
-        Debug.LogFormat("OnTopupError - {0}", obj);
+        Debug.LogFormat("OnTopupError - {0}", message);
     }
 
     public void OnBuyZen()
