@@ -27,7 +27,7 @@ public class Canon : Piece
         if (!inBoard(sq))
             return false;
 
-        Piece p = board.getPieceAt2(sq);
+        Piece p = board.getPieceAt(sq);
         if (p != null)
         {
             if (p.mSide != mSide)
@@ -39,7 +39,7 @@ public class Canon : Piece
                     int count = 0;
                     for (int i = Math.Min(mSquarePos, sq) + 16, iendl = Math.Max(mSquarePos, sq); i < iendl; i += 16)
                     {
-                        if (board.getPieceAt2(i) != null)
+                        if (board.getPieceAt(i) != null)
                             ++count;
                     }
                     // Exactly one screen piece is required. With zero or with two or more pieces
@@ -52,7 +52,7 @@ public class Canon : Piece
                         int count = 0;
                         for (int i = Math.Min(mSquarePos, sq) + 1, iendl = Math.Max(mSquarePos, sq); i < iendl; ++i)
                         {
-                            if (board.getPieceAt2(i) != null)
+                            if (board.getPieceAt(i) != null)
                                 ++count;
                         }
                         return (count == 1);
@@ -71,7 +71,7 @@ public class Canon : Piece
             {
                 for (int i = Math.Min(mSquarePos, sq) + 16, iendl = Math.Max(mSquarePos, sq); i < iendl; i += 16)
                 {
-                    if (board.getPieceAt2(i) != null)
+                    if (board.getPieceAt(i) != null)
                         return false;
                 }
                 return true;
@@ -81,7 +81,7 @@ public class Canon : Piece
                 {
                     for (int i = Math.Min(mSquarePos, sq) + 1, iendl = Math.Max(mSquarePos, sq); i < iendl; ++i)
                     {
-                        if (board.getPieceAt2(i) != null)
+                        if (board.getPieceAt(i) != null)
                             return false;
                     }
                     return true;

@@ -28,7 +28,7 @@ public class CotuongBoardController : BaseBoardController
         BoardCollider.CurrentBoard = this;
     }
 
-    public Piece getPieceAt2(int sq)
+    public Piece getPieceAt(int sq)
     {
         return pieces[sq];
     }

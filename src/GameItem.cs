@@ -28,7 +28,7 @@ public class GameItem : MonoBehaviour
 		lblName.text = game.Name;
 		sprIcon.spriteName = "icon_game_" + game.Code;
 		onClickAction = callback;
-		onInvisbleMark(false);
+		setMarkVisible(false);
 	}
 
 	public void init(IGame game, EndCallback callback, bool in_board)
@@ -38,10 +38,10 @@ public class GameItem : MonoBehaviour
 		lblName.gameObject.SetActive(!in_board);
 		sprIcon.spriteName = game.Icon;
 		onClickAction = callback;
-		onInvisbleMark(false);
+		setMarkVisible(false);
 	}
 
-	public void onInvisbleMark(bool visible)
+	public void setMarkVisible(bool visible)
 	{
 		Mark.SetActive(visible);
 	}
@@ -65,7 +65,7 @@ public class GameItem : MonoBehaviour
 			{
 				PanelGeneral.Instance.onResetChooseGame();
 			}
-			onInvisbleMark(true);
+			setMarkVisible(true);
 			GameController.CurrentGameId = GameId;
 		}
 		onClickAction();

@@ -300,7 +300,7 @@ public class PanelGeneral : MonoBehaviour
         foreach (var item in MainGamesList)
         {
             GameItem itemController = item.GetComponent<GameItem>();
-            itemController.onInvisbleMark(false);
+            itemController.setMarkVisible(false);
         }
     }
 

@@ -84,13 +84,13 @@ public class CotuongTests
 		bot.Send(BoardTests.Ready, 1, true);
 		Assert.True(World.RunUntil(() => board.Status == BoardStatus.PLAYING));
 		Assert.Equal(CtConst.COLOR_RED, board.MyColor);
-		Piece canon = board.getPieceAt2(Sq(1, 7));
+		Piece canon = board.getPieceAt(Sq(1, 7));
 		Tap(board, Piece.squareToLocal(Sq(1, 7)));
 		Assert.True(board.SelectMark.activeSelf);
 		Assert.Equal(Piece.squareToLocal(Sq(1, 7)), board.SelectMark.transform.localPosition);
 		Tap(board, Piece.squareToLocal(Sq(1, 3)) + new Vector3(20, -20, 0));
-		Assert.Same(canon, board.getPieceAt2(Sq(1, 3)));
-		Assert.Null(board.getPieceAt2(Sq(1, 7)));
+		Assert.Same(canon, board.getPieceAt(Sq(1, 3)));
+		Assert.Null(board.getPieceAt(Sq(1, 7)));
 		Assert.Equal(Piece.squareToLocal(Sq(1, 3)), canon.mObject.transform.localPosition);
 		Assert.False(board.SelectMark.activeSelf);
 		Assert.Equal(CtConst.COLOR_BLACK, board.Turn);
@@ -99,11 +99,11 @@ public class CotuongTests
 
 		Assert.True(World.RunUntil(() => World.Server.Boards.Single(b => b.Seated.Any()).Pieces.ContainsKey(Sq(1, 3))));
 		bot.Send(BoardTests.Move, 1, Sq(7, 2), 2, Sq(4, 2));
-		Assert.True(World.RunUntil(() => board.getPieceAt2(Sq(4, 2)) != null));
-		Assert.Equal("phao_den", board.getPieceAt2(Sq(4, 2)).mObject.GetComponent<UISprite>().spriteName);
+		Assert.True(World.RunUntil(() => board.getPieceAt(Sq(4, 2)) != null));
+		Assert.Equal("phao_den", board.getPieceAt(Sq(4, 2)).mObject.GetComponent<UISprite>().spriteName);
 		Tap(board, Piece.squareToLocal(Sq(1, 3)));
 		Tap(board, new Vector3(700, -(87 + 3 * 65), 0));
-		Assert.Same(canon, board.getPieceAt2(Sq(8, 3)));
+		Assert.Same(canon, board.getPieceAt(Sq(8, 3)));
 		Assert.True(World.RunUntil(() => World.Server.Boards.Single(b => b.Seated.Any()).Pieces.ContainsKey(Sq(8, 3))));
 		World.Stop();
 	}
